@@ -381,14 +381,14 @@ namespace FlashUpdateCortex
                 }
                 return;
             }
-            // Bytes 0 to 9 and byte 15 must match the ASCII identifier that InitHeaderBinFile
-            // writes. Bytes 10 to 14 are not checked.
+            // Bytes 0 to 10 must match the ASCII identifier that InitHeaderBinFile
+            // writes. Bytes 11 to 14 are not checked.
             if ((HeaderBinFile[0] != 0x46) || (HeaderBinFile[1] != 0x6c) ||
                 (HeaderBinFile[2] != 0x61) || (HeaderBinFile[3] != 0x73) ||
                 (HeaderBinFile[4] != 0x68) || (HeaderBinFile[5] != 0x55) ||
                 (HeaderBinFile[6] != 0x70) || (HeaderBinFile[7] != 0x64) ||
                 (HeaderBinFile[8] != 0x61) || (HeaderBinFile[9] != 0x74) ||
-                (HeaderBinFile[15] != 0x65))
+                (HeaderBinFile[10] != 0x65))
             {
                 if (AutoMode)
                 {
