@@ -489,7 +489,7 @@ namespace FlashUpdateCortex
                 tbResult.ScrollToCaret();
                 Log("Result: Name: " + appIDName);
 
-                serialPortWire.Write("*STARTFLASH\r");
+                serialPortWire.Write("*STARTFLASH:ST\r");
                 try
                 {
                     serialPortWire.Read(byte_array, 0, 20);

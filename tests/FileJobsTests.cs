@@ -179,7 +179,7 @@ public class S19Tests
 
 public class BinTests
 {
-    static string SaveBin(string dir, App app)
+    public static string SaveBin(string dir, App app)
     {
         string bin = Path.Combine(dir, "out.bin");
         app.Answer("Warning", DialogResult.OK);
@@ -188,7 +188,7 @@ public class BinTests
         return bin;
     }
 
-    static App LoadHld6000(string dir)
+    public static App LoadHld6000(string dir, bool hash = false)
     {
         Directory.CreateDirectory(Path.Combine(dir, "Source", "Header"));
         string common = Path.Combine(dir, "Source", "Header", "common.h");
@@ -196,7 +196,7 @@ public class BinTests
         File.SetLastWriteTime(common, DateTime.Now.AddHours(-1));
         var app = new App();
         app.Answer("Checksum", DialogResult.Yes, DialogResult.OK);
-        app.FileAnswer = Images.S19(dir, "HLD6000_Main.s19", false);
+        app.FileAnswer = Images.S19(dir, "HLD6000_Main.s19", hash);
         app.Click("btnOpenS19_Click");
         return app;
     }

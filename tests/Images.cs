@@ -42,12 +42,11 @@ public static class Images
     }
 
     /// <summary>
-    /// Page 8 at 0x08004000: data and the CRC placeholder 34 12 at its end; with hash the 32-byte
-    /// hash placeholder starts page 9.
+    /// A page (page 8 at 0x08004000 unless given): data and the CRC placeholder 34 12 at its end;
+    /// with hash the 32-byte hash placeholder starts the next page.
     /// </summary>
-    public static string S19(string dir, string name, bool hash)
+    public static string S19(string dir, string name, bool hash, uint page = 0x08004000)
     {
-        const uint page = 0x08004000;
         const int dataLen = 2046;
         byte[] data = Data(dataLen);
         var lines = new List<string> { Record("S0", 0, Encoding.ASCII.GetBytes("TESTPROJ")) };

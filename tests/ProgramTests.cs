@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+public class ProgramTests
+{
+    static void Program(App app, string expected)
+    {
+        app.Answer("Unencrypted file", DialogResult.OK);
+        app.Click("btnProgram_Click");
+        Assert.True(app.WaitFor(() => app.Get<Button>("btnProgram").Enabled && app.Text("lbFlashAction").StartsWith("Programming "), 60000), app.Text("lbFlashAction"));
+        Assert.Equal(expected, app.Text("lbFlashAction"));
+    }
+
+    [Fact]
+    public void J17_ProgramsS19AndBinImages()
+    {
+        string dir = Images.NewDir();
+        using (var app = BinTests.LoadHld6000(dir, true))
+        {
+            byte[] image = app.Get<byte[]>("FileBuffer").Skip(0x4000).Take(4096).ToArray();
+            using (var board = new Board("--state st"))
+            {
+                SerialTests.Connect(board, app);
+                Program(app, "Programming successfully finished!");
+                Assert.Equal(image, board.Flash(0x4000, 4096));
+                Assert.All(board.Flash(0, 0x4000), b => Assert.Equal(0xFF, b));
+                Assert.True(app.Saw("Programming OK"));
+            }
+
+            app.FileAnswer = BinTests.SaveBin(dir, app);
+            app.Click("btnLoadBin_Click");
+            using (var board = new Board("--state vendor"))
+            {
+                SerialTests.Connect(board, app);
+                Program(app, "Programming successfully finished!");
+                Assert.Equal(image, board.Flash(0x4000, 4096));
+            }
+        }
+    }
+
+    [Fact]
+    public void J17_EraseRefusedByProtectedChip()
+    {
+        using (var app = BinTests.LoadHld6000(Images.NewDir()))
+        using (var board = new Board("--state st --protected"))
+        {
+            SerialTests.Connect(board, app);
+            Program(app, "Programming not successful!");
+            Assert.True(app.Saw("Programming error"));
+            Assert.True(app.Saw("Protected"));
+            Assert.Contains("Erasing page 0x08: NACK", app.Text("tbResult"));
+        }
+    }
+}
