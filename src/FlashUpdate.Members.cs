@@ -95,9 +95,18 @@ namespace FlashUpdateCortex
 
         private static StreamWriter w;
 
+        private string[] commandLine = new string[0];
+
         public FlashUpdate()
         {
             InitializeComponent();
+        }
+
+        public FlashUpdate(string[] args) : this()
+        {
+            commandLine = args;
+            factoryMode = args.Length == 1 && args[0] == "factory";
+            AutoMode = args.Length == 2;
         }
 
         private void FlashUpdate_Load(object sender, EventArgs e)
@@ -109,6 +118,34 @@ namespace FlashUpdateCortex
 
             LoadConfigFromXml();
             button6_Click(null, null);
+            if (AutoMode)
+                RunAutoMode(commandLine[0], commandLine[1]);
+        }
+
+        /// <summary>
+        /// Programs the BIN file through the port without questions; ObserveThread sends GO and
+        /// closes the form afterwards, FlashUpdate_FormClosing sets the exit code.
+        /// </summary>
+        private void RunAutoMode(string port, string binFile)
+        {
+            if (cbSerialPorts.Items.Count == 0)
+                AppExitCode = (int)ExitCode.NoComPortAvialable;
+            else if (!cbSerialPorts.Items.Contains(port))
+                AppExitCode = (int)ExitCode.InvalidComPort;
+            else
+            {
+                cbSerialPorts.SelectedItem = port;
+                if (File.Exists(binFile))
+                    LoadBinFile(binFile);
+                if (DataLoaded)
+                {
+                    btnStartFlash_Click(null, null);
+                    btnProgram_Click(null, null);
+                    return;
+                }
+                AppExitCode = (int)ExitCode.ErrorOpenBinFile;
+            }
+            Close();
         }
 
         private static void Log(string text)

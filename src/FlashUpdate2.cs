@@ -733,7 +733,8 @@ namespace FlashUpdateCortex
             }
             if (cbSerialPorts.Items.Count == 0)
             {
-                MessageBox.Show("No serial port available!", "Check ports", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                if (!AutoMode)
+                    MessageBox.Show("No serial port available!", "Check ports", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 btnInit.Enabled = false;
                 button1.Enabled = false;
                 btnProgram.Enabled = false;
@@ -829,7 +830,10 @@ namespace FlashUpdateCortex
                         MessageBox.Show("File saved successfully.", "Save keys config", MessageBoxButtons.OK);
                 }
                 else if (cres == DialogResult.Cancel)
+                {
                     e.Cancel = true;
+                    return;
+                }
             }
 
             // ExitCode is the result that calling processes read. The switch below only logs a

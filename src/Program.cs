@@ -50,13 +50,18 @@ namespace FlashUpdateCortex
 
         /// <summary>
         /// The main entry point for the application.
+        /// No argument: interactive; "factory": factory mode; &lt;port&gt; &lt;file.bin&gt;: programs without
+        /// questions (AutoMode). The exit code is the one FlashUpdate_FormClosing sets.
         /// </summary>
         [STAThread]
-        static void Main()
+        static int Main(string[] args)
         {
+            if (args.Length > 2)
+                return 9; // ExitCode.TooManyCommandLineArguments
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new FlashUpdate());
+            Application.Run(new FlashUpdate(args));
+            return Environment.ExitCode;
         }
     }
 }

@@ -18,17 +18,14 @@ public sealed class App : IDisposable
     public string FileAnswer;
     private readonly Timer timer = new Timer();
 
-    public App(bool show = true)
+    public App(params string[] args)
     {
         timer.Interval = 50;
         timer.Tick += delegate { AnswerDialogs(); };
         timer.Start();
-        Form = new FlashUpdate();
-        if (show)
-        {
-            Form.Show();
-            Application.DoEvents();
-        }
+        Form = new FlashUpdate(args);
+        Form.Show();
+        Application.DoEvents();
     }
 
     public void Answer(string caption, params DialogResult[] results)
@@ -136,7 +133,8 @@ public sealed class App : IDisposable
 
     public void Dispose()
     {
-        Form.Close();
+        if (!Form.IsDisposed)
+            Form.Close();
         Form.Dispose();
         timer.Stop();
         timer.Dispose();

@@ -177,8 +177,15 @@ public class S19Tests
     }
 }
 
-public class BinTests
+public class BinTests : IClassFixture<GoodBin>
 {
+    readonly GoodBin good;
+
+    public BinTests(GoodBin good)
+    {
+        this.good = good;
+    }
+
     public static string SaveBin(string dir, App app)
     {
         string bin = Path.Combine(dir, "out.bin");
@@ -188,7 +195,7 @@ public class BinTests
         return bin;
     }
 
-    public static App LoadHld6000(string dir, bool hash = false)
+    public static App LoadHld6000(string dir, bool hash = false, uint page = 0x08004000)
     {
         Directory.CreateDirectory(Path.Combine(dir, "Source", "Header"));
         string common = Path.Combine(dir, "Source", "Header", "common.h");
@@ -196,7 +203,8 @@ public class BinTests
         File.SetLastWriteTime(common, DateTime.Now.AddHours(-1));
         var app = new App();
         app.Answer("Checksum", DialogResult.Yes, DialogResult.OK);
-        app.FileAnswer = Images.S19(dir, "HLD6000_Main.s19", hash);
+        app.Answer("Bootloader or factory test", DialogResult.Yes);
+        app.FileAnswer = Images.S19(dir, "HLD6000_Main.s19", hash, page);
         app.Click("btnOpenS19_Click");
         return app;
     }
@@ -204,41 +212,35 @@ public class BinTests
     [Fact]
     public void J16_SaveWritesHeaderAndSha256_J15_LoadsBack()
     {
-        string dir = Images.NewDir();
-        byte[] image;
-        string bin;
-        using (var app = LoadHld6000(dir))
-        {
-            image = app.Get<byte[]>("FileBuffer").Skip(0x4000).Take(2048).ToArray();
-            bin = SaveBin(dir, app);
-        }
-        byte[] file = File.ReadAllBytes(bin);
-        Assert.Equal(1024 + 2048, file.Length);
+        byte[] file = File.ReadAllBytes(good.Path);
+        Assert.Equal(1024 + 4096, file.Length);
         string header = System.Text.Encoding.ASCII.GetString(file, 0, 1024);
         Assert.StartsWith("FlashUpdate0000", header);
         Assert.Equal("HLD6000_Main", header.Substring(16, 12));
         Assert.Equal("050", header.Substring(76, 3));
         Assert.Equal("0102003", header.Substring(80, 7));
+        Assert.Equal("002", header.Substring(96, 3));
         Assert.Equal("NORTADEX", header.Substring(116, 8));
         Assert.Equal("001", header.Substring(176, 3));
         Assert.Equal("008", header.Substring(188, 3));
-        Assert.Equal(Images.Crc8(image), file[256]);
-        Assert.Equal(image, file.Skip(1024).ToArray());
+        Assert.Equal(Images.Crc8(good.Image.Take(2048)), file[256]);
+        Assert.Equal(Images.Crc8(good.Image.Skip(2048)), file[257]);
+        Assert.Equal(good.Image, file.Skip(1024).ToArray());
 
-        var sum = Process.Start(new ProcessStartInfo("sha256sum", "\"" + bin + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+        var sum = Process.Start(new ProcessStartInfo("sha256sum", "\"" + good.Path + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
         string digest = sum.StandardOutput.ReadToEnd().Split(' ')[0];
-        Assert.Equal(digest + " *out.bin\n", File.ReadAllText(bin + ".sha256"));
+        Assert.Equal(digest + " *" + Path.GetFileName(good.Path) + "\n", File.ReadAllText(good.Path + ".sha256"));
 
         using (var app = new App())
         {
-            app.FileAnswer = bin;
+            app.FileAnswer = good.Path;
             app.Click("btnLoadBin_Click");
             Assert.True(app.Get<bool>("DataLoaded"));
-            Assert.Equal(image, app.Get<byte[]>("FileBuffer").Skip(0x4000).Take(2048).ToArray());
+            Assert.Equal(good.Image, app.Get<byte[]>("FileBuffer").Skip(0x4000).Take(4096).ToArray());
             Assert.Equal("HLD6000_Main", app.Text("lbDeviceName"));
             Assert.Equal("50", app.Text("lbDeviceID"));
             Assert.Equal("8", app.Text("lbPageStart"));
-            Assert.Equal("8", app.Text("lbPageEnd"));
+            Assert.Equal("9", app.Text("lbPageEnd"));
         }
     }
 
@@ -255,34 +257,14 @@ public class BinTests
         }
     }
 
-    [Fact]
-    public void J15_BrokenHeaderRefused()
+    [Theory]
+    [InlineData(20)]
+    [InlineData(1024 + 100)]
+    public void J15_BrokenHeaderOrPageRefused(int offset)
     {
-        string dir = Images.NewDir();
-        string bin;
-        using (var app = LoadHld6000(dir))
-            bin = SaveBin(dir, app);
-        byte[] file = File.ReadAllBytes(bin);
-        file[20] ^= 0xFF;
-        File.WriteAllBytes(bin, file);
-        using (var app = new App())
-        {
-            app.FileAnswer = bin;
-            app.Click("btnLoadBin_Click");
-            Assert.True(app.Saw("Error BIN-file"));
-            Assert.False(app.Get<bool>("DataLoaded"));
-        }
-    }
-
-    [Fact]
-    public void J15_BadPageCrcRefused()
-    {
-        string dir = Images.NewDir();
-        string bin;
-        using (var app = LoadHld6000(dir))
-            bin = SaveBin(dir, app);
-        byte[] file = File.ReadAllBytes(bin);
-        file[1024 + 100] ^= 0xFF;
+        string bin = Path.Combine(Images.NewDir(), "broken.bin");
+        byte[] file = File.ReadAllBytes(good.Path);
+        file[offset] ^= 0xFF;
         File.WriteAllBytes(bin, file);
         using (var app = new App())
         {
