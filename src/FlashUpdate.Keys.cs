@@ -218,6 +218,8 @@ namespace FlashUpdateCortex
         private void KeyMngmntEncrypt(bool encrypt)
         {
             KeyPair kp = (KeyPair)cbKeyMngmnt.SelectedItem;
+            if (kp == null)
+                return;     // factory mode loads a bootloader image before any key is chosen
             int start = (int)FlashPageBase * PAGE_LENGTH;
             int length = (int)(FlashPageEnd - FlashPageBase + 1) * PAGE_LENGTH;
             byte[] counters = new byte[length];

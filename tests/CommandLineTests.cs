@@ -69,6 +69,8 @@ public class CommandLineTests : IClassFixture<GoodBin>
             Assert.Equal(9, Run("a b c"));
             Assert.Equal("ld", board.State);
         }
+        using (var board = new Board("--state ld --protected"))
+            Assert.Equal(7, Run(board.Port + " \"" + bin.Path + "\""));
     }
 
     [Fact]

@@ -30,6 +30,9 @@ public class StartTests
         string good = File.ReadAllText(conf);
         try
         {
+            // LoadConfigFromXml leaves its StreamReader to the finalizer.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             File.WriteAllText(conf, good.Replace("ID=\"FlashUpdateCortex\"", "ID=\"Other\""));
             FlashUpdate.DeviceList.Clear();
             using (var app = new App())
@@ -41,7 +44,6 @@ public class StartTests
         }
         finally
         {
-            // LoadConfigFromXml leaves its StreamReader to the finalizer.
             GC.Collect();
             GC.WaitForPendingFinalizers();
             File.WriteAllText(conf, good);
@@ -245,7 +247,7 @@ public class BinTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J16_CancelledHeaderInfoWritesNothing()
+    public void J16_CancelledHeaderInfoWritesNothing_StCompatibleWritesRawPages()
     {
         string dir = Images.NewDir();
         using (var app = LoadHld6000(dir))
@@ -254,6 +256,11 @@ public class BinTests : IClassFixture<GoodBin>
             string bin = SaveBin(dir, app);
             Assert.True(app.Saw("Header info"));
             Assert.False(File.Exists(bin));
+
+            app.Get<CheckBox>("cbSaveBin").Checked = true;
+            bin = SaveBin(dir, app);
+            Assert.Equal(app.Get<byte[]>("FileBuffer").Skip(0x4000).Take(2048), File.ReadAllBytes(bin));
+            Assert.False(File.Exists(bin + ".sha256"));
         }
     }
 
