@@ -13,6 +13,8 @@ The flash contents are kept in --flash (read at start if present, written after 
 Each change of state is printed as "state: NAME".
 """
 import argparse, atexit, os, select, signal, sys, termios, tty
+from functools import reduce
+from operator import xor
 
 ACK, NACK = 0x79, 0x1F
 FLASH_START = 0x08000000
@@ -184,9 +186,7 @@ class Board:
                     continue
                 n = yield
                 data = yield from self.take(n + 1)
-                check = n
-                for b in data:
-                    check ^= b
+                check = reduce(xor, data, n)
                 offset = address - FLASH_START
                 if (yield) != check or offset < 0 or offset + n + 1 > len(self.flash):
                     self.send([NACK])
@@ -198,9 +198,7 @@ class Board:
                 self.send([ACK])
                 n = yield
                 pages = yield from self.take(n + 1)
-                check = n
-                for p in pages:
-                    check ^= p
+                check = reduce(xor, pages, n)
                 self.erase_units(pages) if (yield) == check else self.send([NACK])
             elif c == 0x44 and c == self.erase_cmd and not self.protected:
                 self.send([ACK])
@@ -208,9 +206,7 @@ class Board:
                 lo = yield
                 n = hi << 8 | lo
                 raw = yield from self.take(2 * (n + 1))
-                check = hi ^ lo
-                for b in raw:
-                    check ^= b
+                check = reduce(xor, raw, hi ^ lo)
                 pages = [raw[2 * i] << 8 | raw[2 * i + 1] for i in range(n + 1)]
                 self.erase_units(pages) if (yield) == check else self.send([NACK])
             elif c == 0x73:
@@ -235,7 +231,7 @@ class Board:
 
     def address(self):
         a = yield from self.take(5)
-        if a[0] ^ a[1] ^ a[2] ^ a[3] != a[4]:
+        if reduce(xor, a[:4]) != a[4]:
             self.send([NACK])
             return None
         self.send([ACK])

@@ -25,8 +25,11 @@ public sealed class Board : IDisposable
         return dir;
     }
 
-    public Board(string options)
+    /// <param name="flash">the flash contents the board starts with (else erased)</param>
+    public Board(string options, byte[] flash = null)
     {
+        if (flash != null)
+            File.WriteAllBytes(FlashFile, flash);
         var psi = new ProcessStartInfo("python3", string.Format("\"{0}\" --port {1} --flash \"{2}\" {3}",
             Path.Combine(Root, "stubs", "board.py"), Port, FlashFile, options))
         { UseShellExecute = false, RedirectStandardOutput = true };

@@ -36,6 +36,17 @@ public class ProgramTests
                 Program(app, "Programming successfully finished!");
                 Assert.Equal(image, board.Flash(0x4000, 4096));
             }
+
+            // F4 chip: the pages are erased by sector with the extended erase command.
+            using (var board = new Board("--state st --chip-id 0x419 --flash-size-kb 1024", Enumerable.Repeat((byte)0, 0x8000).ToArray()))
+            {
+                SerialTests.Connect(board, app);
+                Program(app, "Programming successfully finished!");
+                Assert.Contains("Erasing sector 0x01: ACK", app.Text("tbResult"));
+                Assert.Equal(image, board.Flash(0x4000, 4096));
+                Assert.All(board.Flash(0x5000, 0x3000), b => Assert.Equal(0xFF, b));
+                Assert.All(board.Flash(0, 0x4000), b => Assert.Equal(0, b));
+            }
         }
     }
 

@@ -122,9 +122,8 @@ public class SerialTests
     [Fact]
     public void J7_ReadoutUnprotectErasesFlash_WriteUnprotect()
     {
-        using (var board = new Board("--state st"))
+        using (var board = new Board("--state st", Enumerable.Repeat((byte)0x55, 4096).ToArray()))
         {
-            File.WriteAllBytes(board.FlashFile, Enumerable.Repeat((byte)0x55, 4096).ToArray());
             using (var app = Connect(board))
             {
                 app.Answer("Read out unprotect", DialogResult.Yes);
@@ -140,9 +139,8 @@ public class SerialTests
     [Fact]
     public void J7_ReadoutUnprotectDeclinedSendsNothing()
     {
-        using (var board = new Board("--state st"))
+        using (var board = new Board("--state st", Enumerable.Repeat((byte)0x55, 16).ToArray()))
         {
-            File.WriteAllBytes(board.FlashFile, Enumerable.Repeat((byte)0x55, 16).ToArray());
             using (var app = Connect(board))
             {
                 app.Answer("Read out unprotect", DialogResult.No);
