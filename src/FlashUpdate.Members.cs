@@ -95,15 +95,11 @@ namespace FlashUpdateCortex
 
         private static StreamWriter w;
 
-        private string[] commandLine = new string[0];
+        private string[] commandLine;
 
-        public FlashUpdate()
+        public FlashUpdate(string[] args)
         {
             InitializeComponent();
-        }
-
-        public FlashUpdate(string[] args) : this()
-        {
             commandLine = args;
             factoryMode = args.Length == 1 && args[0] == "factory";
             AutoMode = args.Length == 2;
