@@ -459,7 +459,7 @@ namespace FlashUpdateCortex
         }
 
         /// <summary>
-        /// Same detection sequence as the 0x5555 variant, but LD-protocol devices get the ST
+        /// Same detection sequence as the 0x5555 variant, but both protocols get the ST
         /// bootloader start command.
         /// </summary>
         private void setFlashMode0xA5A5ToolStripMenuItem_Click(object sender, EventArgs e)
