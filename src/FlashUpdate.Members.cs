@@ -111,6 +111,12 @@ namespace FlashUpdateCortex
             w = new StreamWriter(Path.Combine(exePath, "FlashUpdateCortex.log"), true);
             w.AutoFlush = true;
             Log("---- Application Start ---");
+            if (commandLine.Length > 2)
+            {
+                AppExitCode = (int)ExitCode.TooManyCommandLineArguments;
+                Close();
+                return;
+            }
 
             LoadConfigFromXml();
             button6_Click(null, null);

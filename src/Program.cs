@@ -56,8 +56,6 @@ namespace FlashUpdateCortex
         [STAThread]
         static int Main(string[] args)
         {
-            if (args.Length > 2)
-                return 9; // ExitCode.TooManyCommandLineArguments
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new FlashUpdate(args));
