@@ -5,15 +5,16 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
+using PIC_FlashInterface;
 
 namespace FlashUpdateCortex
 {
     public partial class FlashUpdate : Form
     {
         /* bootloader answers and commands */
-        private const byte ACK = 0x79;
-        private const byte ERASE_MEMORY = 0x43;
-        private const byte EXT_ERASE_MEMORY = 0x44;
+        private const byte ACK = FlashCommandAnswer.ACK;
+        private const byte ERASE_MEMORY = (byte)FlashCmdNos.ERASE;
+        private const byte EXT_ERASE_MEMORY = (byte)FlashCmdNos.EXTENDED_ERASE;
 
         /* flash layout */
         private const uint FLASH_START_ADDRESS = 0x08000000;
@@ -176,9 +177,9 @@ namespace FlashUpdateCortex
         private void Set_tbResult(string action, byte result)
         {
             string answer;
-            if (result == 0x79)
+            if (result == FlashCommandAnswer.ACK)
                 answer = "ACK";
-            else if (result == 0x1F)
+            else if (result == FlashCommandAnswer.NACK)
                 answer = "NACK";
             else if (result == 0x11)
                 answer = "Timeout";
