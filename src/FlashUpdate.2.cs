@@ -132,10 +132,11 @@ namespace FlashUpdateCortex
                         for (uint i = FlashPageBase; i < FlashPageEnd + 1; i++)
                         {
                             // For device id 0x420 each 2048-byte flash page covers two erase
-                            // pages, 2*i and 2*i+1. The byte cast wraps for i of 128 or more. Only
-                            // the result of the second erase is checked.
+                            // pages, 2*i and 2*i+1. The byte cast wraps for i of 128 or more. The
+                            // second is erased only if the first was.
                             Result = FlashErasePage((byte)(i << 1));
-                            Result = FlashErasePage((byte)((i << 1) + 1));
+                            if (Result == ACK)
+                                Result = FlashErasePage((byte)((i << 1) + 1));
                             Set_tbResult(string.Format("Erasing page 0x{0:X2}", i), Result);
                             if (Result != ACK)
                                 break;
@@ -254,9 +255,8 @@ namespace FlashUpdateCortex
                     {
                        Set_tbResult(string.Format("Skipping empty page {0}", j), Result);
                     }
-                    // A result of 0x1F does not stop the write loop, so such a page counts as
-                    // handled and the next page is written.
-                    if (Result != ACK && Result != 0x1F)
+                    // A page that is not written stops the loop and the run.
+                    if (Result != ACK)
                         break;
                     // The progress bar counts pages from the base page: with pages 8 to 18, page
                     // 13 shows 100*5/10 = 50. A single page sets 100 at once, which also keeps the

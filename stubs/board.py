@@ -9,7 +9,8 @@ UART would; a pty keeps no parity, so the framing named below is not checked):
                                               read / write of command 2619 (0x5555, 0xA5A5)
   a 0x7F in bootloader framing while in the application counts as a power cycle: vendor bootloader
   vendor or ST bootloader, 8E1 at --bl-baud: the AN3155 commands the program speaks
-The flash contents are kept in --flash (read at start if present, written after each change).
+The flash contents are kept in --flash (read at start if present, written after each change);
+--nack-write and --nack-erase make a failing flash cell: that write or erase is answered NACK.
 Each change of state is printed as "state: NAME".
 """
 import argparse, atexit, os, select, signal, sys, termios, tty
@@ -188,7 +189,7 @@ class Board:
                 data = yield from self.take(n + 1)
                 check = reduce(xor, data, n)
                 offset = address - FLASH_START
-                if (yield) != check or offset < 0 or offset + n + 1 > len(self.flash):
+                if (yield) != check or offset < 0 or offset + n + 1 > len(self.flash) or address in self.args.nack_write:
                     self.send([NACK])
                     continue
                 self.flash[offset:offset + n + 1] = bytes(data)
@@ -249,6 +250,9 @@ class Board:
         """Erases what the program addresses for this chip: sectors on F2/F4, 1 KB pages on the
         0x420 value line, else 2 KB pages."""
         sectors = [0, 8, 16, 24, 32, 64, 128, 192, 256, 320, 384, 448, 512]
+        if set(units) & set(self.args.nack_erase):
+            self.send([NACK])
+            return
         for u in units:
             if self.f2f4:
                 start, end = sectors[u] * 2048, sectors[u + 1] * 2048 if u + 1 < len(sectors) else len(self.flash)
@@ -273,6 +277,8 @@ def main():
     p.add_argument("--name", default="LDS3000", help="answer to *IDN:DEV?")
     p.add_argument("--vendor-version", type=lambda s: [int(v) for v in s.split(".")], default=[1, 20, 3])
     p.add_argument("--protected", action="store_true", help="start with read-out protection set")
+    p.add_argument("--nack-write", type=lambda s: int(s, 0), action="append", default=[], help="address of a write that fails")
+    p.add_argument("--nack-erase", type=int, action="append", default=[], help="erase unit (page or sector) that fails")
     args = p.parse_args()
     signal.signal(signal.SIGTERM, lambda *a: sys.exit(0))
     Board(args).run()

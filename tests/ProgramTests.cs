@@ -63,4 +63,26 @@ public class ProgramTests
             Assert.Contains("Erasing page 0x08: NACK", app.Text("tbResult"));
         }
     }
+
+    [Fact]
+    public void J17_RefusedWriteOrEraseFails()
+    {
+        using (var app = BinTests.LoadHld6000(Images.NewDir(), true))
+        {
+            // The first of two pages is refused, the second would be written.
+            using (var board = new Board("--state st --nack-write 0x08004000"))
+            {
+                SerialTests.Connect(board, app);
+                Program(app, "Programming not successful!");
+                Assert.Contains("Writing page 8: NACK", app.Text("tbResult"));
+            }
+            // 0x420: page 8 is erased as 1 KB pages 16 and 17; the first of them is refused.
+            using (var board = new Board("--state st --chip-id 0x420 --nack-erase 16"))
+            {
+                SerialTests.Connect(board, app);
+                Program(app, "Programming not successful!");
+                Assert.Contains("Erasing page 0x08: NACK", app.Text("tbResult"));
+            }
+        }
+    }
 }
