@@ -749,7 +749,7 @@ namespace FlashUpdateCortex
                 line.Trim();
                 if (line.StartsWith("#ifdef") || line.StartsWith("#if defined") || line.StartsWith("#elif defined"))
                 {
-                    line = line.Replace("#ifdef", "");
+                    line = line.Replace("#ifdef", "").Replace("#if defined", "").Replace("#elif defined", "");
                     if (line.Contains("//")) line = line.Remove(line.IndexOf('/'));
                     string tempLastLoad = line.Trim();
                     // A conditional block that differs from the last define recorded is skipped up

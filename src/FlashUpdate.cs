@@ -426,7 +426,7 @@ namespace FlashUpdateCortex {
             lbPageEnd.Text = FlashPageEnd.ToString();
 
             /* calc CRC / Hash-value */
-            if( DataType != "BL" ) {
+            if( DataType != "BL" && AddressMax > FLASH_START_ADDRESS ) {
                 lbChecksum.Text = string.Format("0x{0:X4}", FileBuffer[AddressMax - FLASH_START_ADDRESS - 1] + BLOCK_LENGTH * FileBuffer[AddressMax - FLASH_START_ADDRESS]);
             }
             else {
@@ -510,9 +510,9 @@ namespace FlashUpdateCortex {
 
                     byte[] Hash_value = new byte[1];
                     if( Checksum_availlable == BLOCK_LENGTH ) {
-                        // The hash covers the buffer from the first used page upward. It is
-                        // computed after the CRC bytes are written into the buffer.
-                        Hash_value = ComputeSha256Hash(FileBuffer, (int)FlashPageBase * PAGE_LENGTH, (int)(AddressMax - CRCOffset - (FlashPageBase * PAGE_LENGTH) - FLASH_START_ADDRESS - 2));
+                        // The hash covers the buffer from the first used page up to and including
+                        // the CRC. It is computed after the CRC bytes are written into the buffer.
+                        Hash_value = ComputeSha256Hash(FileBuffer, (int)FlashPageBase * PAGE_LENGTH, (int)(AddressMax - CRCOffset - (FlashPageBase * PAGE_LENGTH) - FLASH_START_ADDRESS + 1));
                         // The hash bytes go directly after the CRC high byte and overwrite the
                         // hash placeholder.
                         for( int i = 0; i < Hash_value.Length; i++ ) { FileBuffer[AddressMax - CRCOffset - FLASH_START_ADDRESS + 1 + i] = Hash_value[i]; };

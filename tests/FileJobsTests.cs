@@ -124,7 +124,9 @@ public class S19Tests
         string dir = Images.NewDir();
         Directory.CreateDirectory(Path.Combine(dir, "Source", "Header"));
         string common = Path.Combine(dir, "Source", "Header", "common.h");
-        File.WriteAllLines(common, new[] { "#define MAIN_VERSION 4", "#define SUB_VERSION 5 // sub", "#define DEBUG_VERSION 6" });
+        File.WriteAllLines(common, new[] { "#define VARIANT_A", "#if defined VARIANT_A",
+            "#define MAIN_VERSION 4", "#define SUB_VERSION 5 // sub", "#define DEBUG_VERSION 6",
+            "#elif defined VARIANT_B", "#define MAIN_VERSION 7", "#endif" });
         File.SetLastWriteTime(common, DateTime.Now.AddHours(-1));
         string path = Images.S19(dir, "app V1.2.3.s19", true);
         using (var app = LoadS19(path, DialogResult.Yes, DialogResult.OK))
@@ -133,7 +135,7 @@ public class S19Tests
             byte[] data = Images.Data(2046);
             Assert.Equal(Images.Crc8(data.Where((b, i) => i % 2 == 0)), buffer[0x47FE]);
             Assert.Equal(Images.Crc8(data.Where((b, i) => i % 2 == 1)), buffer[0x47FF]);
-            byte[] hash = SHA256.Create().ComputeHash(buffer, 0x4000, 2045);
+            byte[] hash = SHA256.Create().ComputeHash(buffer, 0x4000, 2048);
             Assert.Equal(hash, buffer.Skip(0x4800).Take(32).ToArray());
             Assert.Equal("9", app.Text("lbPageEnd"));
             Assert.Equal(new[] { "4", "5", "6" }, new[] { "numVersionH", "numVersionU", "numVersionD" }.Select(n => app.Text(n)));
@@ -142,16 +144,17 @@ public class S19Tests
     }
 
     [Fact]
-    public void J13_BadRecordChecksumFlagged()
+    public void J13_BadRecordChecksumsFlagged()
     {
         string dir = Images.NewDir();
         string path = Images.S19(dir, "app.s19", false);
-        string[] lines = File.ReadAllLines(path);
-        lines[2] = lines[2].Substring(0, lines[2].Length - 2) + "00";
+        // No data record is stored.
+        string[] lines = File.ReadAllLines(path).Select(l => l.StartsWith("S3") ? l.Substring(0, l.Length - 2) + (Convert.ToByte(l.Substring(l.Length - 2), 16) ^ 1).ToString("X2") : l).ToArray();
         File.WriteAllLines(path, lines);
         using (var app = LoadS19(path, DialogResult.No))
         {
             Assert.Equal("0x0001", app.Text("lbError"));
+            Assert.Equal("---", app.Text("lbChecksum"));
         }
     }
 
