@@ -309,7 +309,7 @@ namespace FlashUpdateCortex
                 this.btnGo_Click(null, null);
                 try
                 {
-                    this.Close();
+                    this.Invoke((MethodInvoker)(() => this.Close()));
 
                 }
                 catch { }
@@ -590,18 +590,18 @@ namespace FlashUpdateCortex
 
         private void WriteBinFile(string FileName)
         {
-            FileStream datFile = new FileStream(FileName, FileMode.Create);
-            
-            // When cbSaveBin is checked, only the raw pages are written, with no header and no
-            // hash file.
-            if(!cbSaveBin.Checked)
-                datFile.Write(HeaderBinFile, 0, 1024);
-
-            for (uint i = FlashPageBase; i < FlashPageEnd + 1; i++)
+            using (FileStream datFile = new FileStream(FileName, FileMode.Create))
             {
-                datFile.Write(FileBuffer, (int)(i * PAGE_LENGTH), PAGE_LENGTH);
+                // When cbSaveBin is checked, only the raw pages are written, with no header and no
+                // hash file.
+                if(!cbSaveBin.Checked)
+                    datFile.Write(HeaderBinFile, 0, 1024);
+
+                for (uint i = FlashPageBase; i < FlashPageEnd + 1; i++)
+                {
+                    datFile.Write(FileBuffer, (int)(i * PAGE_LENGTH), PAGE_LENGTH);
+                }
             }
-            datFile.Close();
 
             if (!cbSaveBin.Checked)
             {
@@ -624,7 +624,7 @@ namespace FlashUpdateCortex
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("Fehler: " + ex.Message);
+                    MessageBox.Show("Hash file not written: " + ex.Message, "Error BIN-file", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             

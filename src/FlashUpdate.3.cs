@@ -387,6 +387,7 @@ namespace FlashUpdateCortex
 
             // Stale input is dropped first so that the byte read next is the reply to this 0x7F.
             DiscardSerialBuffer();
+            RxArray[0] = 0;
             serialPortWire.Write(InitArray, 0, 1);                              //sendet INIT-Wert an die MCU
 
             LogSerialWrite(InitArray, 0, 1);
@@ -399,7 +400,7 @@ namespace FlashUpdateCortex
             catch (Exception e)    //War der Aufruf erfolglos, wird ein erneuter Init gesendet
             {
                 // After a timeout, 0x7F is sent once more and the second read below waits for its
-                // reply. RxArray[0] may still hold an old byte when it is checked next.
+                // reply.
                 serialPortWire.Write(InitArray, 0, 1);
                 LogSerialWrite(InitArray, 0, 1);
             }
@@ -576,7 +577,7 @@ namespace FlashUpdateCortex
                             // RxArray[0] holds the version, so the command codes start at index 1.
                             // The first erase code found wins, and EraseCommand stays 0 if neither
                             // appears.
-                            for (int i = 0; i < RxArray[0]; i++)
+                            for (int i = 0; i < x - 2; i++)
                             {
                                 if (RxArray[i + 1] == 0x43 || RxArray[i + 1] == 0x44) //0x43 oder 0x44
                                 {

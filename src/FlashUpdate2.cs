@@ -318,6 +318,7 @@ namespace FlashUpdateCortex
                         }
                     }
                     xmlReader.Close();
+                    sr.Close();
                 }
 
                 catch

@@ -30,9 +30,6 @@ public class StartTests
         string good = File.ReadAllText(conf);
         try
         {
-            // LoadConfigFromXml leaves its StreamReader to the finalizer.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             File.WriteAllText(conf, good.Replace("ID=\"FlashUpdateCortex\"", "ID=\"Other\""));
             FlashUpdate.DeviceList.Clear();
             using (var app = new App())
@@ -44,8 +41,6 @@ public class StartTests
         }
         finally
         {
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             File.WriteAllText(conf, good);
         }
     }
