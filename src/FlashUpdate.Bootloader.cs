@@ -62,7 +62,7 @@ namespace FlashUpdateCortex
             // Every step must answer with ACK (0x79). The first non-ACK code is returned
             // unchanged, so callers can tell a sync failure (0x11) from a NACK (0x1F).
             byte byInitRetVal = FlashSendInit();
-            if (byInitRetVal != 0x79)
+            if (byInitRetVal != ACK)
             {
                 return byInitRetVal;
             }
@@ -76,7 +76,7 @@ namespace FlashUpdateCortex
             //These code values must not be used by the host to send commands to the bootloader(they might correspond
             //to other functions of the memory such as a write - protected area).
             byInitRetVal = FlashSendCommand(FlashCmdNos.GET);
-            if (byInitRetVal != 0x79)
+            if (byInitRetVal != ACK)
             {
                 return byInitRetVal;
             }
@@ -87,7 +87,7 @@ namespace FlashUpdateCortex
             {
                 return 0x80;
             }
-            if (EraseCommand != 0x43 && EraseCommand != 0x44)
+            if (EraseCommand != ERASE_MEMORY && EraseCommand != EXT_ERASE_MEMORY)
             {
                 return 0x81;
             }
@@ -100,7 +100,7 @@ namespace FlashUpdateCortex
             //          0x01 - if both read and write protections are enabled
             //          0x02 - if neither read nor write protection is enabled
             byInitRetVal = FlashSendCommand(FlashCmdNos.GET_VERSION);
-            if (byInitRetVal != 0x79)
+            if (byInitRetVal != ACK)
             {
                 return byInitRetVal;
             }
@@ -111,7 +111,7 @@ namespace FlashUpdateCortex
             //Response consists of the number of bytes in the PID minus 1 (0x01), followed by the PID on two
             //bytes(0x0410 for this product), followed by the ACK byte.
             byInitRetVal = FlashSendCommand(FlashCmdNos.GET_ID);
-            if (byInitRetVal != 0x79)
+            if (byInitRetVal != ACK)
             {
                 return byInitRetVal;
             }
@@ -177,7 +177,7 @@ namespace FlashUpdateCortex
                 Success_OPTIONBYTE = false;
                 serialPortWire.ReadTimeout = 1000;
                 EndValue = FlashSendInit();
-                if (EndValue != 0x79)
+                if (EndValue != ACK)
                 {
                     return (EndValue);
                 }
@@ -190,7 +190,7 @@ namespace FlashUpdateCortex
                 //These code values must not be used by the host to send commands to the bootloader(they might correspond
                 //to other functions of the memory such as a write - protected area).
                 EndValue = FlashSendCommand(FlashCmdNos.GET);             //Check Version of FLASH-Loader 
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     Success_GET = true;
                 }
@@ -203,7 +203,7 @@ namespace FlashUpdateCortex
                 //          0x01 - if both read and write protections are enabled
                 //          0x02 - if neither read nor write protection is enabled
                 EndValue = FlashSendCommand(FlashCmdNos.GET_VERSION);        //Returns the bootloader version and the Read Protection status of the Flash memory.
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     Success_GET_VERSION = true;
                 }
@@ -213,7 +213,7 @@ namespace FlashUpdateCortex
                 //Response consists of the number of bytes in the PID minus 1 (0x01), followed by the PID on two
                 //bytes(0x0410 for this product), followed by the ACK byte.
                 EndValue = FlashSendCommand(FlashCmdNos.GET_ID);              //Provide the product ID, the second byte of the data buffer is the Least Significant Byte of the product ID.
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     Success_GET_ID = true;
                 }
@@ -225,7 +225,7 @@ namespace FlashUpdateCortex
                 FlashAddress = UNIQUE_ID;
                 NumberOfBytes = 12;                         //Anzahl der Bytes N der UNIQUE_ID = 0x0C = 12
                 EndValue = FlashSendCommand(FlashCmdNos.READ_MEMORY);                //96bit unique ID of the device (96 Bits --> 12 Bytes)
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     Array.Copy(RxArray, UniqueDeviceID, NumberOfBytes);
                     Success_UNIQUE_ID = true;
@@ -233,7 +233,7 @@ namespace FlashUpdateCortex
                 FlashAddress = FLASH_SIZE_ADDRESS;
                 NumberOfBytes = 2;
                 EndValue = FlashSendCommand(FlashCmdNos.READ_MEMORY);
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     // The flash size is little-endian. For example, bytes 0x40 0x00 give 64.
                     FlashMemorySize = RxArray[1] * 256 + RxArray[0];
@@ -249,7 +249,7 @@ namespace FlashUpdateCortex
                 FlashAddress = OPTIONBYTE_ADDRESS;
                 NumberOfBytes = 16;
                 EndValue = FlashSendCommand(FlashCmdNos.READ_MEMORY);
-                if (EndValue == 0x79)
+                if (EndValue == ACK)
                 {
                     State = CurrentProgram.INF_BL;
                     Array.Copy(RxArray, OptionBytes, NumberOfBytes);
@@ -258,7 +258,7 @@ namespace FlashUpdateCortex
                     // the option-byte read or on this command sets ST_BL.
                     EndValue = FlashSendCommand(FlashCmdNos.GET_NORTADEX_VERSION);
                 }
-                if (EndValue == 0x1F)
+                if (EndValue == NACK)
                 {
                     State = CurrentProgram.ST_BL;
                 }
@@ -297,12 +297,12 @@ namespace FlashUpdateCortex
                 // Each page is 2048 bytes, read as eight 256-byte blocks. For example, page 3,
                 // block 2 is at FLASH_START_ADDRESS + 6144 + 512. FlashBlockNumber also selects
                 // where each block lands in FlashData.
-                FlashAddress = FLASH_START_ADDRESS + (uint)PageNumber * 2048 + (uint)FlashBlockNumber * 256;
-                NumberOfBytes = 256;
+                FlashAddress = FLASH_START_ADDRESS + (uint)PageNumber * PAGE_LENGTH + (uint)FlashBlockNumber * BLOCK_LENGTH;
+                NumberOfBytes = BLOCK_LENGTH;
                 EndValue = FlashSendCommand(FlashCmdNos.READ_MEMORY);           //F0302K : Start address: 0x08000000; Length per block 256 Bytes; Concatenated 8 Blocks --> Page 2048 Bytes
                 // The loop stops at the first block without an ACK, so FlashData may be only
                 // partly filled.
-                if (EndValue != 0x79)
+                if (EndValue != ACK)
                 {
                     return EndValue;
                 }
@@ -347,10 +347,10 @@ namespace FlashUpdateCortex
                 FlashBlockNumber = (byte)i;
                 // The same layout is used for writing: block i comes from FlashData[i * 256 .. i *
                 // 256 + 255]. FlashData must hold the whole page before this loop starts.
-                FlashAddress = FLASH_START_ADDRESS + (uint)PageNumber * 2048 + (uint)FlashBlockNumber * 256;
-                NumberOfBytes = 256;
+                FlashAddress = FLASH_START_ADDRESS + (uint)PageNumber * PAGE_LENGTH + (uint)FlashBlockNumber * BLOCK_LENGTH;
+                NumberOfBytes = BLOCK_LENGTH;
                 EndValue = FlashSendCommand(FlashCmdNos.WRITE_MEMORY);          //F0302K : Start address: 0x08000000; Length per block 256 Bytes; Concatenated 8 Blocks --> Page 2048 Bytes
-                if (EndValue != 0x79)
+                if (EndValue != ACK)
                 {
                     return EndValue;
                 }
@@ -383,7 +383,7 @@ namespace FlashUpdateCortex
         {
             int ReadBytes;
             byte[] InitArray = new byte[1];
-            InitArray[0] = 0x7F;
+            InitArray[0] = (byte)FlashCmdNos.INIT;
 
             // Stale input is dropped first so that the byte read next is the reply to this 0x7F.
             DiscardSerialBuffer();
@@ -408,9 +408,9 @@ namespace FlashUpdateCortex
 
             // Both ACK and NACK count as success here. A bootloader that is already synced answers
             // a repeated 0x7F with NACK.
-            if (RxArray[0] == 0x79 || RxArray[0] == 0x1F)
+            if (RxArray[0] == ACK || RxArray[0] == NACK)
             {
-                return 0x79;
+                return ACK;
             }
 
             try
@@ -423,9 +423,9 @@ namespace FlashUpdateCortex
                 return 0x11;
             }
 
-            if (RxArray[0] == 0x79 || RxArray[0] == 0x1F)
+            if (RxArray[0] == ACK || RxArray[0] == NACK)
             {
-                return 0x79;
+                return ACK;
             }
 
             return 0x11;
@@ -459,10 +459,10 @@ namespace FlashUpdateCortex
 
             try
             {
-                if (NumberOfBytes == 256)
+                if (NumberOfBytes == BLOCK_LENGTH)
                 {
-                    int bytes = serialPortWire.Read(FlashData, FlashBlockNumber * 256, NumberOfBytes);
-                    LogSerialRead(FlashData, FlashBlockNumber * 256, bytes);
+                    int bytes = serialPortWire.Read(FlashData, FlashBlockNumber * BLOCK_LENGTH, NumberOfBytes);
+                    LogSerialRead(FlashData, FlashBlockNumber * BLOCK_LENGTH, bytes);
                 }
                 else
                 {
@@ -493,7 +493,7 @@ namespace FlashUpdateCortex
             {
                 // For multi-byte reads, success is reported as ACK (0x79). The data itself is left
                 // in RxArray or FlashData.
-                ReadBytes = 0x79;
+                ReadBytes = ACK;
             }
             return ReadBytes;
         }
@@ -505,7 +505,7 @@ namespace FlashUpdateCortex
         private byte FlashSyncCom()
         {
             int i = 0;
-            CmdArray[0] = 0x7F;
+            CmdArray[0] = (byte)FlashCmdNos.INIT;
             DiscardSerialBuffer();
             // This sends up to 65 single 0x7F sync bytes with a short wait after each, until the
             // chip answers ACK or NACK. Either answer counts as back in sync, and the input buffer
@@ -516,17 +516,17 @@ namespace FlashUpdateCortex
                 byte ret = FlashReadBytes(1, 5);
                 if (ret != 0x11)
                 {
-                    if (((RxArray[0] == 0x1F)) || (RxArray[0] == 0x79))
+                    if ((RxArray[0] == NACK) || (RxArray[0] == ACK))
                     {
                         DiscardSerialBuffer();
-                        return 0x79;
+                        return ACK;
                     }
                 }
                 i++;
             }
             DiscardSerialBuffer();
             // 0x1F is returned after all attempts fail, so callers see it as a NACK-like result.
-            return 0x1F;        //Bootloader wieder auf Anfang und wartet auf INIT
+            return NACK;        //Bootloader wieder auf Anfang und wartet auf INIT
         }
 
         //#######################################################################################################
@@ -551,7 +551,7 @@ namespace FlashUpdateCortex
             return_value = FlashReadBytes(1, 2000);
             LogSerialWrite(CmdArray, 0, 2);
 
-            if (return_value == 0x1f)                               //Check SYNC with FLASH BOOTLOADER on Systems
+            if (return_value == NACK)                               //Check SYNC with FLASH BOOTLOADER on Systems
             {
                 return return_value;
             }
@@ -570,7 +570,7 @@ namespace FlashUpdateCortex
                         // version.
                         byte x = (byte)(RxArray[0] + 2);
                         return_value = FlashReadBytes(x, 2000);
-                        if (return_value == 0x79)
+                        if (return_value == ACK)
                         {
                             BootloaderVersion = RxArray[0];     //Version des Flash Bootloader (z.B. 0x22)
                             EraseCommand = 0;
@@ -579,7 +579,7 @@ namespace FlashUpdateCortex
                             // appears.
                             for (int i = 0; i < x - 2; i++)
                             {
-                                if (RxArray[i + 1] == 0x43 || RxArray[i + 1] == 0x44) //0x43 oder 0x44
+                                if (RxArray[i + 1] == ERASE_MEMORY || RxArray[i + 1] == EXT_ERASE_MEMORY) //0x43 oder 0x44
                                 {
                                     EraseCommand = RxArray[i + 1];
                                     break;
@@ -590,7 +590,7 @@ namespace FlashUpdateCortex
                     break;
                 case FlashCmdNos.GET_VERSION:
                     return_value = FlashReadBytes(4, 2000);
-                    if (return_value == 0x79)
+                    if (return_value == ACK)
                     {
                         BootloaderVersion = RxArray[0];
                     }
@@ -598,7 +598,7 @@ namespace FlashUpdateCortex
 
                 case FlashCmdNos.GET_NORTADEX_VERSION:
                     return_value = FlashReadBytes(4, 500);
-                    if (return_value == 0x79)
+                    if (return_value == ACK)
                     {
                         NortadexBootloaderVersion[0] = RxArray[0];
                         NortadexBootloaderVersion[1] = RxArray[1];
@@ -618,7 +618,7 @@ namespace FlashUpdateCortex
 
                     return_value = FlashReadBytes(4, 2000);
 
-                    if (return_value == 0x79)
+                    if (return_value == ACK)
                     {
                         // RxArray[0] is the length byte, so the product ID is big-endian in
                         // RxArray[1..2]. For example, 0x04 0x10 gives 0x0410.
@@ -638,7 +638,7 @@ namespace FlashUpdateCortex
                     serialPortWire.Write(CmdArray, 0, 5);
                     LogSerialWrite(CmdArray, 0, 5);
                     return_value = FlashReadBytes(1, 2000);            //1 Antwort: ACK or NACK
-                    if (return_value != 0x79)
+                    if (return_value != ACK)
                     {
                         return return_value;
                     }
@@ -650,10 +650,10 @@ namespace FlashUpdateCortex
                     serialPortWire.Write(CmdArray, 0, 2);
                     LogSerialWrite(CmdArray, 0, 2);
                     return_value = FlashReadBytes(1, 2000);             //2. Antwort: Abfrage N-Bytes is ACK
-                    if (return_value == 0x79)
+                    if (return_value == ACK)
                     {
                         // When NumberOfBytes is 256, FlashReadBytes puts the data into FlashData
-                        // at FlashBlockNumber * 256. Any other count lands in RxArray, so callers
+                        // at FlashBlockNumber * BLOCK_LENGTH. Any other count lands in RxArray, so callers
                         // must set FlashBlockNumber before a 256-byte read.
                         return_value = FlashReadBytes(NumberOfBytes, 2000);
                     }
@@ -681,7 +681,7 @@ namespace FlashUpdateCortex
                     serialPortWire.Write(CmdArray, 0, 5);        //sende 5 Bytes FlashAddress (4 Bytes) + Checksum (1 Byte)
                     LogSerialWrite(CmdArray, 0, 5);
                     return_value = FlashReadBytes(1, 2000);             //1 Antwort: ACK or NACK
-                    if (return_value != 0x79)
+                    if (return_value != ACK)
                     {
                         return return_value;
                     }
@@ -694,10 +694,10 @@ namespace FlashUpdateCortex
                     LogSerialWrite(CmdArray, 0, 1);
                     for (int i = 0; i < NumberOfBytes; i++)          //berechnet die checksum mit einer XOR - Verknüpfung der Bytes
                     {
-                        CmdArray[0] ^= FlashData[(FlashBlockNumber * 256) + i];
+                        CmdArray[0] ^= FlashData[(FlashBlockNumber * BLOCK_LENGTH) + i];
                     }
-                    serialPortWire.Write(FlashData, FlashBlockNumber * 256, NumberOfBytes);        //sende N+1 Bytes
-                    LogSerialWrite(FlashData, FlashBlockNumber * 256, NumberOfBytes);
+                    serialPortWire.Write(FlashData, FlashBlockNumber * BLOCK_LENGTH, NumberOfBytes);        //sende N+1 Bytes
+                    LogSerialWrite(FlashData, FlashBlockNumber * BLOCK_LENGTH, NumberOfBytes);
                     serialPortWire.Write(CmdArray, 0, 1);            //sende 1 Checksum-Byte (XOR Verknüpfung)
                     LogSerialWrite(CmdArray, 0, 1);
                     // The write ACK can take a long time because the chip programs the block
@@ -734,7 +734,7 @@ namespace FlashUpdateCortex
                     break;
 
                 case FlashCmdNos.WRITE_PROTECT:
-                    return_value = (byte)0x1F;
+                    return_value = NACK;
                     break;
 
                 case FlashCmdNos.WRITE_UNPROTECT:

@@ -94,7 +94,7 @@ namespace FlashUpdateCortex
             Program.LeadDetectorBlinksGreen = 2;
             while (Program.LeadDetectorBlinksGreen == 2)
             {
-                byte_array[0] = 0x7F;
+                byte_array[0] = (byte)FlashCmdNos.INIT;
                 serialPortWire.Write(byte_array, 0, 1);
                 // DoEvents lets the dialog process clicks during this busy loop. Without it the
                 // flag could never change and the loop would never end.
@@ -102,12 +102,12 @@ namespace FlashUpdateCortex
             }
             if (Program.LeadDetectorBlinksGreen == 0)
             {
-                Set_tbResult("Start flash mode", 0x1F);
+                Set_tbResult("Start flash mode", NACK);
                 MessageBox.Show("Switch to boot loader not successful!\nPlease check your cable connection and your COM port selection and retry", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             else
             {
-                Set_tbResult("Start flash mode", 0x79);
+                Set_tbResult("Start flash mode", ACK);
             }
         }
 
@@ -392,7 +392,7 @@ namespace FlashUpdateCortex
 
             if (res == 1)
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x79);
+                Set_tbResult("ASCII protocol detection (19.2k)", ACK);
                 tbResult.Text += "Name: " + appIDName + "\r\n";
                 tbResult.SelectionStart = tbResult.Text.Length;
                 tbResult.ScrollToCaret();
@@ -406,7 +406,7 @@ namespace FlashUpdateCortex
                     serialPortWire.Read(byte_array, 0, 20);
                 }
                 catch { }
-                Set_tbResult("Start flash mode", 0x79);
+                Set_tbResult("Start flash mode", ACK);
                 // Switches the port to bootloader settings after the start command, because later
                 // communication is with the bootloader.
                 SetPortForBootloader(-1);
@@ -414,30 +414,30 @@ namespace FlashUpdateCortex
             }
             else
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x1F);
+                Set_tbResult("ASCII protocol detection (19.2k)", NACK);
                 // LD_Detection is judged only by a result of 2, which means the LD protocol
                 // answered.
                 res = LD_Detection(res, byte_array);
                 if (res == 2)
                 {
-                    Set_tbResult("LD protocol detection (19.2k)", 0x79);
+                    Set_tbResult("LD protocol detection (19.2k)", ACK);
                     StartNortadexBootloader(byte_array);
-                    Set_tbResult("Start flash mode", 0x79);
+                    Set_tbResult("Start flash mode", ACK);
                     SetPortForBootloader(-1);
                     MessageBox.Show("LED at leak detector should blink green now.", "Set flash mode");
                 }
                 else
                 {
-                    Set_tbResult("LD protocol detection  (19.2k)", 0x1F);
+                    Set_tbResult("LD protocol detection  (19.2k)", NACK);
                     // A second try at 115200 baud, for devices whose application runs the LD
                     // protocol at the higher rate.
                     SetPortTo115kForLDProtocol(500);
                     res = LD_Detection(res, byte_array);
                     if (res == 2)
                     {
-                        Set_tbResult("LD protocol detection (115k)", 0x79);
+                        Set_tbResult("LD protocol detection (115k)", ACK);
                         StartNortadexBootloader(byte_array);
-                        Set_tbResult("Start flash mode", 0x79);
+                        Set_tbResult("Start flash mode", ACK);
                         SetPortForBootloader(-1);
                         // In AutoMode the confirmation box is skipped only on this 115k path. The
                         // other success paths always show a box.
@@ -446,7 +446,7 @@ namespace FlashUpdateCortex
                     }
                     else
                     {
-                        Set_tbResult("LD protocol detection  (115k)", 0x1F);
+                        Set_tbResult("LD protocol detection  (115k)", NACK);
                         tbResult.Text += "Error: Could not start flash mode!\r\n";
                         tbResult.SelectionStart = tbResult.Text.Length;
                         tbResult.ScrollToCaret();
@@ -484,7 +484,7 @@ namespace FlashUpdateCortex
 
             if (res == 1)
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x79);
+                Set_tbResult("ASCII protocol detection (19.2k)", ACK);
                 tbResult.Text += "Name: " + appIDName + "\r\n";
                 tbResult.SelectionStart = tbResult.Text.Length;
                 tbResult.ScrollToCaret();
@@ -496,39 +496,39 @@ namespace FlashUpdateCortex
                     serialPortWire.Read(byte_array, 0, 20);
                 }
                 catch { }
-                Set_tbResult("Start flash mode", 0x79);
+                Set_tbResult("Start flash mode", ACK);
                 SetPortForBootloader(-1);
                 MessageBox.Show("LED at leak detector should be off now.", "Set flash mode");
             }
             else
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x1F);
+                Set_tbResult("ASCII protocol detection (19.2k)", NACK);
                 res = LD_Detection(res, byte_array);
                 if (res == 2)
                 {
-                    Set_tbResult("LD protocol detection (19.2k)", 0x79);
+                    Set_tbResult("LD protocol detection (19.2k)", ACK);
                     StartSTBootloader(byte_array);
-                    Set_tbResult("Start flash mode", 0x79);
+                    Set_tbResult("Start flash mode", ACK);
                     SetPortForBootloader(-1);
                     MessageBox.Show("LED at leak detector should be off now.", "Set flash mode");
                 }
                 else
                 {
-                    Set_tbResult("LD protocol detection  (19.2k)", 0x1F);
+                    Set_tbResult("LD protocol detection  (19.2k)", NACK);
                     SetPortTo115kForLDProtocol(500);
                     res = LD_Detection(res, byte_array);
                     if (res == 2)
                     {
-                        Set_tbResult("LD protocol detection (115k)", 0x79);
+                        Set_tbResult("LD protocol detection (115k)", ACK);
                         StartSTBootloader(byte_array);
-                        Set_tbResult("Start flash mode", 0x79);
+                        Set_tbResult("Start flash mode", ACK);
                         SetPortForBootloader(-1);
                         if (!this.AutoMode)
                             MessageBox.Show("Leak detector should be in ST bootloader (no blinking LEDs)", "Set flash mode");
                     }
                     else
                     {
-                        Set_tbResult("LD protocol detection  (115k)", 0x1F);
+                        Set_tbResult("LD protocol detection  (115k)", NACK);
                         tbResult.Text += "Error: Could not start flash mode!\r\n";
                         tbResult.SelectionStart = tbResult.Text.Length;
                         tbResult.ScrollToCaret();
@@ -570,7 +570,7 @@ namespace FlashUpdateCortex
 
                 if (res == 1)
                 {
-                    Set_tbResult("ASCII protocol detection (19.2k)", 0x79);
+                    Set_tbResult("ASCII protocol detection (19.2k)", ACK);
                     tbResult.Text += "Name: " + appIDName + "\r\n";
                     tbResult.SelectionStart = tbResult.Text.Length;
                     tbResult.ScrollToCaret();
@@ -584,38 +584,38 @@ namespace FlashUpdateCortex
                         serialPortWire.Read(byte_array, 0, 20);
                     }
                     catch { }
-                    Set_tbResult("Start ST bootloader", 0x79);
+                    Set_tbResult("Start ST bootloader", ACK);
                     SetPortForBootloader(-1);
                     MessageBox.Show("Target device should be in ST bootloader now.", "Set flash mode");
                 }
                 else
                 {
-                    Set_tbResult("ASCII protocol detection (19.2k)", 0x1F);
+                    Set_tbResult("ASCII protocol detection (19.2k)", NACK);
                     res = LD_Detection(res, byte_array);
                     if (res == 2)
                     {
-                        Set_tbResult("LD protocol detection (19.2k)", 0x79);
+                        Set_tbResult("LD protocol detection (19.2k)", ACK);
                         StartSTBootloader(byte_array);
-                        Set_tbResult("Start ST bootloader", 0x79);
+                        Set_tbResult("Start ST bootloader", ACK);
                         SetPortForBootloader(-1);
                         MessageBox.Show("Target device should be in ST bootloader now (no LEDs blinking).", "Set flash mode");
                     }
                     else
                     {
-                        Set_tbResult("LD protocol detection  (19.2k)", 0x1F);
+                        Set_tbResult("LD protocol detection  (19.2k)", NACK);
                         SetPortTo115kForLDProtocol(500);
                         res = LD_Detection(res, byte_array);
                         if (res == 2)
                         {
-                            Set_tbResult("LD protocol detection (115k)", 0x79);
+                            Set_tbResult("LD protocol detection (115k)", ACK);
                             StartSTBootloader(byte_array);
-                            Set_tbResult("Start ST bootloader", 0x79);
+                            Set_tbResult("Start ST bootloader", ACK);
                             SetPortForBootloader(-1);
                             MessageBox.Show("Target device should be in ST bootloader now.", "Set flash mode");
                         }
                         else
                         {
-                            Set_tbResult("LD protocol detection  (115k)", 0x1F);
+                            Set_tbResult("LD protocol detection  (115k)", NACK);
                             tbResult.Text += "Error: Could not start flash mode!\r\n";
                             tbResult.SelectionStart = tbResult.Text.Length;
                             tbResult.ScrollToCaret();
@@ -655,7 +655,7 @@ namespace FlashUpdateCortex
 
             if (res == 1)
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x79);
+                Set_tbResult("ASCII protocol detection (19.2k)", ACK);
                 tbResult.Text += "Name: " + appIDName + "\r\n";
                 tbResult.SelectionStart = tbResult.Text.Length;
                 tbResult.ScrollToCaret();
@@ -664,29 +664,29 @@ namespace FlashUpdateCortex
             }
             else
             {
-                Set_tbResult("ASCII protocol detection (19.2k)", 0x1F);
+                Set_tbResult("ASCII protocol detection (19.2k)", NACK);
                 res = LD_Detection(res, byte_array);
                 if (res == 2)
                 {
-                    Set_tbResult("LD protocol detection (19.2k)", 0x79);
+                    Set_tbResult("LD protocol detection (19.2k)", ACK);
                     SetPortForBootloader(-1);
                     MessageBox.Show("Applikation is running (LD protocol with 19.2 kBaud)", "Does the application run?");
                 }
                 else
                 {
-                    Set_tbResult("LD protocol detection  (19.2k)", 0x1F);
+                    Set_tbResult("LD protocol detection  (19.2k)", NACK);
                     SetPortTo115kForLDProtocol(500);
                     res = LD_Detection(res, byte_array);
                     if (res == 2)
                     {
                         // On this path the port is left at 115200 baud rather than reset for the
                         // bootloader.
-                        Set_tbResult("LD protocol detection (115k)", 0x79);
+                        Set_tbResult("LD protocol detection (115k)", ACK);
                         MessageBox.Show("Applikation is running (LD protocol with 115 kBaud)", "Does the application run?");
                     }
                     else
                     {
-                        Set_tbResult("LD protocol detection  (115k)", 0x1F);
+                        Set_tbResult("LD protocol detection  (115k)", NACK);
                         SetPortForBootloader(-1);
                         MessageBox.Show("Error: No answer from application.", "Does the application run?");
                     }
@@ -842,34 +842,34 @@ namespace FlashUpdateCortex
             System.Environment.ExitCode = AppExitCode;
             switch (AppExitCode)
             {
-                case (0):
+                case (int)ExitCode.NoError:
                     Log("Exit with ExitCode: NoError(" + AppExitCode + ")");
                     break;
-                case (1):
+                case (int)ExitCode.NoComPortAvialable:
                     Log("Exit with ExitCode: NoComPortAvialable(" + AppExitCode + ")");
                     break;
-                case (2):
+                case (int)ExitCode.InvalidComPort:
                     Log("Exit with ExitCode: InvalidComPort(" + AppExitCode + ")");
                     break;
-                case (3):
+                case (int)ExitCode.ErrorOpenBinFile:
                     Log("Exit with ExitCode: ErrorOpenBinFile(" + AppExitCode + ")");
                     break;
-                case (4):
+                case (int)ExitCode.InitFailed:
                     Log("Exit with ExitCode: InitFailed(" + AppExitCode + ")");
                     break;
-                case (5):
+                case (int)ExitCode.InitFailedReadProtected:
                     Log("Exit with ExitCode: InitFailedReadProtected(" + AppExitCode + ")");
                     break;
-                case (6):
+                case (int)ExitCode.InitFlashError:
                     Log("Exit with ExitCode: InitFlashError(" + AppExitCode + ")");
                     break;
-                case (7):
+                case (int)ExitCode.ProgErrror:
                     Log("Exit with ExitCode: ProgErrror(" + AppExitCode + ")");
                     break;
-                case (8):
+                case (int)ExitCode.CouldNotStartFlashMode:
                     Log("Exit with ExitCode: CouldNotStartFlashMode(" + AppExitCode + ")");
                     break;
-                case (9):
+                case (int)ExitCode.TooManyCommandLineArguments:
                     Log("Exit with ExitCode: TooManyCommandLineArguments(" + AppExitCode + ")");
                     break;
                 default:

@@ -13,6 +13,7 @@ namespace FlashUpdateCortex
     {
         /* bootloader answers and commands */
         private const byte ACK = FlashCommandAnswer.ACK;
+        private const byte NACK = FlashCommandAnswer.NACK;
         private const byte ERASE_MEMORY = (byte)FlashCmdNos.ERASE;
         private const byte EXT_ERASE_MEMORY = (byte)FlashCmdNos.EXTENDED_ERASE;
 

@@ -25,7 +25,7 @@ namespace FlashUpdateCortex
             
             // The starting value only needs to differ from ACK so that the loop runs at least
             // once.
-            Result = 0x1F;
+            Result = NACK;
             // The loop first runs once. After the sync, loops becomes 3 for bootloader version
             // 1.14 or later, so a failed write can retry the whole sequence of sync, init, erase
             // and write up to three times.
@@ -38,7 +38,7 @@ namespace FlashUpdateCortex
                     this.lbFlashAction.Invoke((MethodInvoker)(() => this.lbFlashAction.Text = "Programming not successful!"));
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show("Syncing communication failed!", "Programming error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    AppExitCode = 4;
+                    AppExitCode = (int)ExitCode.InitFailed;
                     return;
                 }
                 // The refresh here updates NortadexBootloaderVersion, which the retry count and
@@ -78,7 +78,7 @@ namespace FlashUpdateCortex
                             if (AutoMode)
                             {
                                 ShowAutoClosingMessageBox(message, "Encrypted file that starts with 0x08000000", READ_TIMEOUT);
-                                AppExitCode = 7;
+                                AppExitCode = (int)ExitCode.ProgErrror;
                             }
                             else
                                 MessageBox.Show(message, "Encrypted file that starts with 0x08000000", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -114,7 +114,7 @@ namespace FlashUpdateCortex
                     if (AutoMode)
                     {
                         ShowAutoClosingMessageBox("Init flash not successful!", "Programming error", READ_TIMEOUT);
-                        AppExitCode = 4;
+                        AppExitCode = (int)ExitCode.InitFailed;
                     }
                     else
                         MessageBox.Show("Init flash not successful!", "Programming error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -196,7 +196,7 @@ namespace FlashUpdateCortex
                             this.lbFlashAction.Invoke((MethodInvoker)(() => this.lbFlashAction.Text = "Programming not successful!"));
                             Cursor.Current = Cursors.Default;
                             MessageBox.Show("Programming not successful!", "Programming error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            AppExitCode = 7;
+                            AppExitCode = (int)ExitCode.ProgErrror;
                             return;            
                         }
 
@@ -221,7 +221,7 @@ namespace FlashUpdateCortex
                         if (AutoMode)
                         {
                             ShowAutoClosingMessageBox("Erasing flash not successful!", "Programming error", READ_TIMEOUT);
-                            AppExitCode = 7;
+                            AppExitCode = (int)ExitCode.ProgErrror;
                         }
                         else
                             MessageBox.Show("Erasing flash not successful!", "Programming error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -237,10 +237,7 @@ namespace FlashUpdateCortex
                     byte pageFillByte = 0xFF;
                     for (int i=0; i<PAGE_LENGTH; i++)
                     {
-                        // Pages are addressed at a fixed 2048 bytes in FileBuffer, the same stride
-                        // LoadBinFile used to fill it, so PAGE_LENGTH and 2048 must stay equal or
-                        // pages will overlap or leave gaps.
-                        FlashData[i] = FileBuffer[j*2048 + i];
+                        FlashData[i] = FileBuffer[j * PAGE_LENGTH + i];
                         if (FlashData[i] != pageFillByte)
                             pageEmpty = false;
                     }
@@ -371,7 +368,7 @@ namespace FlashUpdateCortex
                 {
                     ShowAutoClosingMessageBox("Wrong checksum in header!", "Error BIN-file", READ_TIMEOUT);
                     BinFile.Close();
-                    AppExitCode = 3;
+                    AppExitCode = (int)ExitCode.ErrorOpenBinFile;
                     Close();
                 }
                 else
@@ -394,7 +391,7 @@ namespace FlashUpdateCortex
                 {
                     ShowAutoClosingMessageBox("Wrong file identifier in header!", "Error BIN-file", READ_TIMEOUT);
                     BinFile.Close();
-                    AppExitCode = 3;
+                    AppExitCode = (int)ExitCode.ErrorOpenBinFile;
                     Close();
                 }
                 else
@@ -430,7 +427,7 @@ namespace FlashUpdateCortex
             // 8 gives the start address plus 0x4000.
             FlashPageBase = (byte)Convert.ToInt32(encoding.GetString(HeaderBinFile, 188, 3));
             lbPageStart.Text = FlashPageBase.ToString();
-            AddressStart = FLASH_START_ADDRESS + FlashPageBase * 2048;
+            AddressStart = FLASH_START_ADDRESS + FlashPageBase * PAGE_LENGTH;
             lbAddressStart.Text = string.Format("0x{0:X8}", AddressStart);
 
             if (AutoMode && FlashPageBase == 0)
@@ -452,7 +449,7 @@ namespace FlashUpdateCortex
             FlashPageEnd = (uint)(Convert.ToInt32(encoding.GetString(HeaderBinFile, 96, 3)) + FlashPageBase - 1);
             lbPageEnd.Text = FlashPageEnd.ToString();
             // AddressMax is the last byte of the last page, which is the page start plus 2047.
-            AddressMax = FlashPageEnd * 2048 + 2047 + FLASH_START_ADDRESS;
+            AddressMax = FlashPageEnd * PAGE_LENGTH + PAGE_LENGTH - 1 + FLASH_START_ADDRESS;
             lbAddressMax.Text = string.Format("0x{0:X8}", AddressMax);
 
             if (Convert.ToInt32(encoding.GetString(HeaderBinFile, 186, 1)) == 1)
@@ -470,7 +467,7 @@ namespace FlashUpdateCortex
                 // Header bytes from 256 onward hold one CRC byte per page, indexed from the base
                 // page. InitHeaderBinFile limits this to 766 pages, so the table ends at byte
                 // 1021, just before the checksum.
-                if (HeaderBinFile[256 + (i - FlashPageBase)] != Program.CalculateCRC(FileBuffer, i * 2048, PAGE_LENGTH))
+                if (HeaderBinFile[256 + (i - FlashPageBase)] != Program.CalculateCRC(FileBuffer, i * PAGE_LENGTH, PAGE_LENGTH))
                 {
                     MessageBox.Show("Checksum page " + i.ToString() + " failed!", "Error BIN-file", MessageBoxButtons.OK);
                     BinFile.Close();
@@ -699,7 +696,7 @@ namespace FlashUpdateCortex
             Array.Copy(tmp, 0, HeaderBinFile, 188, tmp.Length);
             for (uint i = FlashPageBase; i < FlashPageEnd + 1; i++)
             {
-                HeaderBinFile[256 + (i - FlashPageBase)] = Program.CalculateCRC(FileBuffer, i * 2048, PAGE_LENGTH);
+                HeaderBinFile[256 + (i - FlashPageBase)] = Program.CalculateCRC(FileBuffer, i * PAGE_LENGTH, PAGE_LENGTH);
             }
             // The checksum must be computed last, after every other header field has been filled
             // in.

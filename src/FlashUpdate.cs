@@ -61,7 +61,7 @@ namespace FlashUpdateCortex {
                     lbErase.Text = String.Format("0x{0:X2}", EraseCommand);
                     // Only erase commands 0x43 and 0x44 are handled. Other values are shown but
                     // only produce a warning.
-                    if( EraseCommand != 0x43 && EraseCommand != 0x44 ) {
+                    if( EraseCommand != ERASE_MEMORY && EraseCommand != EXT_ERASE_MEMORY ) {
                         Msg = String.Format("Erase command 0x{0:X2} is not supported by this program!", EraseCommand);
                         MessageBox.Show(Msg, "Unsupported erase command", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
