@@ -89,10 +89,10 @@ namespace FlashUpdateCortex
             Log("btl_Click: " + button2.Text);
             SwitchOffOn.Show();
             // The value 2 means "still waiting". The loop only ends when something outside this
-            // method changes Program.LeadDetectorBlinksGreen. A result of 0 is treated as failure,
+            // method changes Program.LeakDetectorBlinksGreen. A result of 0 is treated as failure,
             // and any other value as success.
-            Program.LeadDetectorBlinksGreen = 2;
-            while (Program.LeadDetectorBlinksGreen == 2)
+            Program.LeakDetectorBlinksGreen = 2;
+            while (Program.LeakDetectorBlinksGreen == 2)
             {
                 byte_array[0] = (byte)FlashCmdNos.INIT;
                 serialPortWire.Write(byte_array, 0, 1);
@@ -100,7 +100,7 @@ namespace FlashUpdateCortex
                 // flag could never change and the loop would never end.
                 Application.DoEvents();
             }
-            if (Program.LeadDetectorBlinksGreen == 0)
+            if (Program.LeakDetectorBlinksGreen == 0)
             {
                 Set_tbResult("Start flash mode", NACK);
                 MessageBox.Show("Switch to boot loader not successful!\nPlease check your cable connection and your COM port selection and retry", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -25,7 +25,7 @@ namespace FlashUpdateCortex
 
         /* timing in ms */
         private const int WAIT_PER_REPEAT = 10;
-        private const int READ_TIMEOUT = 3000;
+        private const int AUTO_CLOSE_TIMEOUT = 3000;
 
         /* buffers */
         private byte[] FileBuffer = new byte[2 * 1024 * 1024];

@@ -77,7 +77,7 @@ namespace FlashUpdateCortex
                             string message = "File starts at 0x08000000 and is encrypted!\nYou cannot program this with this program!";
                             if (AutoMode)
                             {
-                                ShowAutoClosingMessageBox(message, "Encrypted file that starts with 0x08000000", READ_TIMEOUT);
+                                ShowAutoClosingMessageBox(message, "Encrypted file that starts with 0x08000000", AUTO_CLOSE_TIMEOUT);
                                 AppExitCode = (int)ExitCode.ProgErrror;
                             }
                             else
@@ -113,7 +113,7 @@ namespace FlashUpdateCortex
                     Cursor.Current = Cursors.Default;
                     if (AutoMode)
                     {
-                        ShowAutoClosingMessageBox("Init flash not successful!", "Programming error", READ_TIMEOUT);
+                        ShowAutoClosingMessageBox("Init flash not successful!", "Programming error", AUTO_CLOSE_TIMEOUT);
                         AppExitCode = (int)ExitCode.InitFailed;
                     }
                     else
@@ -220,7 +220,7 @@ namespace FlashUpdateCortex
                         Cursor.Current = Cursors.Default;
                         if (AutoMode)
                         {
-                            ShowAutoClosingMessageBox("Erasing flash not successful!", "Programming error", READ_TIMEOUT);
+                            ShowAutoClosingMessageBox("Erasing flash not successful!", "Programming error", AUTO_CLOSE_TIMEOUT);
                             AppExitCode = (int)ExitCode.ProgErrror;
                         }
                         else
@@ -366,7 +366,7 @@ namespace FlashUpdateCortex
             {
                 if (AutoMode)
                 {
-                    ShowAutoClosingMessageBox("Wrong checksum in header!", "Error BIN-file", READ_TIMEOUT);
+                    ShowAutoClosingMessageBox("Wrong checksum in header!", "Error BIN-file", AUTO_CLOSE_TIMEOUT);
                     BinFile.Close();
                     AppExitCode = (int)ExitCode.ErrorOpenBinFile;
                     Close();
@@ -389,7 +389,7 @@ namespace FlashUpdateCortex
             {
                 if (AutoMode)
                 {
-                    ShowAutoClosingMessageBox("Wrong file identifier in header!", "Error BIN-file", READ_TIMEOUT);
+                    ShowAutoClosingMessageBox("Wrong file identifier in header!", "Error BIN-file", AUTO_CLOSE_TIMEOUT);
                     BinFile.Close();
                     AppExitCode = (int)ExitCode.ErrorOpenBinFile;
                     Close();

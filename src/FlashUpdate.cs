@@ -247,7 +247,7 @@ namespace FlashUpdateCortex {
                 else if( s.StartsWith("S0") ) {
                     nb_M0++;
                     address = (UInt32)int.Parse(s.Substring(4, 4), System.Globalization.NumberStyles.HexNumber);
-                    LineLength -= WAIT_PER_REPEAT;
+                    LineLength -= 10;
 
                     /* cut the line to the raw data */
                     s = s.Remove(0, 8);
@@ -278,7 +278,7 @@ namespace FlashUpdateCortex {
                         S19CRCLineNumber = LineCounter;
                     }
                     /* search for 'HASH&'-tag */
-                    if( s.StartsWith("S3150") && s.Substring(12, SHA256_LENGTH) == "78560000000000007856000000000000" && LineLength == SHA256_LENGTH ) {
+                    if( s.StartsWith("S3150") && s.Substring(12, 32) == "78560000000000007856000000000000" && LineLength == 32 ) {
                         // The first tagged hash record goes to slot 1, and every later one goes to
                         // slot 2.
                         if( S19HASHLine1 == null ) {
@@ -321,7 +321,7 @@ namespace FlashUpdateCortex {
                 else if( s.StartsWith("S5") ) {
                     nb_M5++;
                     address = (UInt32)int.Parse(s.Substring(4, 4), System.Globalization.NumberStyles.HexNumber);
-                    LineLength -= WAIT_PER_REPEAT;
+                    LineLength -= 10;
                     if( LineLength != 0 ) {
                         return_val |= 0x04;
                     }
@@ -427,7 +427,7 @@ namespace FlashUpdateCortex {
 
             /* calc CRC / Hash-value */
             if( DataType != "BL" && AddressMax > FLASH_START_ADDRESS ) {
-                lbChecksum.Text = string.Format("0x{0:X4}", FileBuffer[AddressMax - FLASH_START_ADDRESS - 1] + BLOCK_LENGTH * FileBuffer[AddressMax - FLASH_START_ADDRESS]);
+                lbChecksum.Text = string.Format("0x{0:X4}", FileBuffer[AddressMax - FLASH_START_ADDRESS - 1] + 256 * FileBuffer[AddressMax - FLASH_START_ADDRESS]);
             }
             else {
                 lbChecksum.Text = "---";
@@ -456,8 +456,8 @@ namespace FlashUpdateCortex {
                   && FileBuffer[AddressMax + 1 - FLASH_START_ADDRESS - SHA256_LENGTH + 25] == 0x56 ) {
                 // The hash placeholder fills the last SHA256_LENGTH bytes and starts on a page
                 // boundary. Only the 0x78/0x56 pairs at offsets 0, 8, 16 and 24 are tested.
-                // BLOCK_LENGTH in Checksum_availlable marks hash mode, and 8 marks CRC-only mode.
-                Checksum_availlable = BLOCK_LENGTH;
+                // 256 in Checksum_availlable marks hash mode, and 8 marks CRC-only mode.
+                Checksum_availlable = 256;
             }
             else {
                 Checksum_availlable = 0;
@@ -469,7 +469,7 @@ namespace FlashUpdateCortex {
             if( Checksum_availlable == 8 ) {
                 CRCOffset = 0;
             }
-            else if( Checksum_availlable == BLOCK_LENGTH ) {
+            else if( Checksum_availlable == 256 ) {
                 CRCOffset = SHA256_LENGTH;
             }
 
@@ -509,7 +509,7 @@ namespace FlashUpdateCortex {
                     FileBuffer[AddressMax - CRCOffset - FLASH_START_ADDRESS] = ucHighByte;
 
                     byte[] Hash_value = new byte[1];
-                    if( Checksum_availlable == BLOCK_LENGTH ) {
+                    if( Checksum_availlable == 256 ) {
                         // The hash covers the buffer from the first used page up to and including
                         // the CRC. It is computed after the CRC bytes are written into the buffer.
                         Hash_value = ComputeSha256Hash(FileBuffer, (int)FlashPageBase * PAGE_LENGTH, (int)(AddressMax - CRCOffset - (FlashPageBase * PAGE_LENGTH) - FLASH_START_ADDRESS + 1));
@@ -518,9 +518,9 @@ namespace FlashUpdateCortex {
                         for( int i = 0; i < Hash_value.Length; i++ ) { FileBuffer[AddressMax - CRCOffset - FLASH_START_ADDRESS + 1 + i] = Hash_value[i]; };
                     }
 
-                    lbChecksum.Text = string.Format("0x{0:X4}", ucHighByte * BLOCK_LENGTH + ucLowByte);
-                    message = string.Format("Checksum from 0x{0:X8} to 0x{1:X8} is\n 0x{2:X4}", FLASH_START_ADDRESS + FlashPageBase * PAGE_LENGTH, (AddressMax - CRCOffset - 2), (ucHighByte * BLOCK_LENGTH + ucLowByte));
-                    if( Checksum_availlable == BLOCK_LENGTH ) {
+                    lbChecksum.Text = string.Format("0x{0:X4}", ucHighByte * 256 + ucLowByte);
+                    message = string.Format("Checksum from 0x{0:X8} to 0x{1:X8} is\n 0x{2:X4}", FLASH_START_ADDRESS + FlashPageBase * PAGE_LENGTH, (AddressMax - CRCOffset - 2), (ucHighByte * 256 + ucLowByte));
+                    if( Checksum_availlable == 256 ) {
                         message += "\n\nHASH-Value(SHA256) is : \n";
                         StringBuilder Sb = new StringBuilder();
 
@@ -549,7 +549,7 @@ namespace FlashUpdateCortex {
                         S19CRCLine = S19CRCLine.Substring(0, LineLength - 6);
                         // The data digits are written low byte first, matching their order in
                         // memory.
-                        S19CRCLine += string.Format("{0:X4}", ucLowByte * BLOCK_LENGTH + ucHighByte);
+                        S19CRCLine += string.Format("{0:X4}", ucLowByte * 256 + ucHighByte);
                         // .. and recalculate checksum
                         checksum = 0;
                         // LineLength still holds the original length, which equals the rebuilt
@@ -561,14 +561,14 @@ namespace FlashUpdateCortex {
                         checksum = ~(checksum & 0xFF) & 0xFF;
                         S19CRCLine += string.Format("{0:X2}", checksum);
 
-                        if( Checksum_availlable == BLOCK_LENGTH ) {
+                        if( Checksum_availlable == 256 ) {
                             if( S19HASHLine1 != null ) {
                                 LineLength = S19HASHLine1.Length;
                                 // 34 characters are 32 data digits plus 2 checksum digits. The
                                 // first hash record takes the first half of the hex hash string,
                                 // and the second record takes the rest.
                                 S19HASHLine1 = S19HASHLine1.Substring(0, LineLength - 34);
-                                S19HASHLine1 = S19HASHLine1 + S19HASH.Substring(0, SHA256_LENGTH);
+                                S19HASHLine1 = S19HASHLine1 + S19HASH.Substring(0, 32);
                                 // .. and recalculate checksum
                                 checksum = 0;
                                 for( int i = 2; i < LineLength - 2; i += 2 ) {
@@ -583,7 +583,7 @@ namespace FlashUpdateCortex {
                             if( S19HASHLine2 != null ) {
                                 LineLength = S19HASHLine2.Length;
                                 S19HASHLine2 = S19HASHLine2.Substring(0, LineLength - 34);
-                                S19HASHLine2 = S19HASHLine2 + S19HASH.Substring(SHA256_LENGTH, SHA256_LENGTH);
+                                S19HASHLine2 = S19HASHLine2 + S19HASH.Substring(32, 32);
                                 // .. and recalculate checksum
                                 checksum = 0;
                                 for( int i = 2; i < LineLength - 2; i += 2 ) {
@@ -650,7 +650,7 @@ namespace FlashUpdateCortex {
                     s = S19CRCLine;
                 }
                 // Hash lines are only replaced in hash mode.
-                if( Checksum_availlable == BLOCK_LENGTH ) {
+                if( Checksum_availlable == 256 ) {
                     if( LineCounter == S19HASHLineNumber1 ) {
                         s = S19HASHLine1;
                     }

@@ -36,7 +36,7 @@ namespace FlashUpdateCortex
         public static string ManuName = "";
 
         // Set by the SwitchOffOn dialog: 2 while waiting, 1 when the device blinks green, 0 when not.
-        public static int LeadDetectorBlinksGreen = 2;
+        public static int LeakDetectorBlinksGreen = 2;
 
         public static byte CalculateCRC(byte[] buffer, uint offset, int length)
         {

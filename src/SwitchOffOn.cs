@@ -16,13 +16,13 @@ namespace FlashUpdateCortex
 
         private void btnYes_Click(object sender, EventArgs e)
         {
-            Program.LeadDetectorBlinksGreen = 1;
+            Program.LeakDetectorBlinksGreen = 1;
             Close();
         }
 
         private void btnNo_Click(object sender, EventArgs e)
         {
-            Program.LeadDetectorBlinksGreen = 0;
+            Program.LeakDetectorBlinksGreen = 0;
             Close();
         }
     }
