@@ -397,7 +397,7 @@ namespace FlashUpdateCortex
                 ReadBytes = serialPortWire.Read(RxArray, 0, 1);
                 LogSerialRead(RxArray, 0, ReadBytes);
             }
-            catch (Exception e)    //War der Aufruf erfolglos, wird ein erneuter Init gesendet
+            catch    //War der Aufruf erfolglos, wird ein erneuter Init gesendet
             {
                 // After a timeout, 0x7F is sent once more and the second read below waits for its
                 // reply.
@@ -418,7 +418,7 @@ namespace FlashUpdateCortex
                 ReadBytes = serialPortWire.Read(RxArray, 0, 1);   // 1 Byte erwartet
                 LogSerialRead(RxArray, 0, ReadBytes);
             }
-            catch (Exception e)
+            catch
             {
                 return 0x11;
             }
@@ -474,8 +474,7 @@ namespace FlashUpdateCortex
                         // as the response.
                         if ((NumberOfBytes == 1) && (bytes > 1))   //MCU verlängert die ACK - Antwort
                         {
-                            ReadBytes = RxArray[0];     //1. Response Byte
-                            return ReadBytes;
+                            return RxArray[0];     //1. Response Byte
                         }
                         return 0x11;
                     }
@@ -663,7 +662,7 @@ namespace FlashUpdateCortex
                     // GO always jumps to FLASH_START_ADDRESS and overwrites FlashAddress, so any
                     // address a caller had set is lost.
                     FlashAddress = FLASH_START_ADDRESS;
-                    Array.Copy(BitConverter.GetBytes((uint)FlashAddress), CmdArray, 4);
+                    Array.Copy(BitConverter.GetBytes(FlashAddress), CmdArray, 4);
                     Array.Reverse(CmdArray, 0, 4);
                     CmdArray[4] = (byte)(CmdArray[0] ^ CmdArray[1] ^ CmdArray[2] ^ CmdArray[3]);
                     serialPortWire.Write(CmdArray, 0, 5);
@@ -673,7 +672,7 @@ namespace FlashUpdateCortex
                     break;
 
                 case FlashCmdNos.WRITE_MEMORY:
-                    Array.Copy(BitConverter.GetBytes((uint)FlashAddress), CmdArray, 4);
+                    Array.Copy(BitConverter.GetBytes(FlashAddress), CmdArray, 4);
                     Array.Reverse(CmdArray, 0, 4);
                     //struct FlashAddress = 4 Bytes welches auf 5 Bytes mit der Checksum im 5.Byte erweitert wird                                                               
                     CmdArray[4] = (byte)(CmdArray[0] ^ CmdArray[1] ^ CmdArray[2] ^ CmdArray[3]);

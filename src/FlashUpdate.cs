@@ -34,7 +34,7 @@ namespace FlashUpdateCortex {
             NortadexBootloaderVersion[1] = 0;
             NortadexBootloaderVersion[2] = 0;
 
-            Byte ret = FlashCommand(FlashCmdNos.INIT);
+            FlashCommand(FlashCmdNos.INIT);
             if( Success_GET && Success_GET_VERSION && Success_GET_ID ) {
                 Set_tbResult("Init", FlashCommandAnswer.ACK);
             }
@@ -167,14 +167,7 @@ namespace FlashUpdateCortex {
             int linelen;
             int EndOfLine;
             int checksum;
-            byte[] crctable;
             int return_val = 0;
-
-            /* return value */
-            bool ret = false;
-
-            /* quoting crctable outside of this function */
-            crctable = Program.u8TableCRC;
 
             /* loading the file with streadmreader */
             StreamReader file = new StreamReader(absFileName);
@@ -350,7 +343,7 @@ namespace FlashUpdateCortex {
                     AddressStart = idx + FLASH_START_ADDRESS;
                     // This page index is relative to flash start. Page 0 means the image begins in
                     // the first page, which leads to the bootloader or factory prompt below.
-                    FlashPageBase = (uint)(idx / PAGE_LENGTH);
+                    FlashPageBase = idx / PAGE_LENGTH;
                     break;
                 }
             }
@@ -360,8 +353,7 @@ namespace FlashUpdateCortex {
                 // In automatic loading, an image starting in page 0 returns true before any view
                 // update or checksum handling.
                 if( AutomaticAppLoad ) {
-                    ret = true;
-                    return ret;
+                    return true;
                 }
 
                 BLorFT frmBLorFT = new BLorFT();
@@ -395,7 +387,6 @@ namespace FlashUpdateCortex {
                     string pattern = @"V\s*(\d+)\.(\d+)\.(\d+)"; // i.e. V1.2.3 or V 20.123.99
                     Match m = Regex.Match(FileName, pattern);
                     if( m.Success ) {
-                        String ver = m.Groups[1].Value;
                         versions[0] = int.Parse(m.Groups[1].Value);
                         versions[1] = int.Parse(m.Groups[2].Value);
                         versions[2] = int.Parse(m.Groups[3].Value);
@@ -410,19 +401,18 @@ namespace FlashUpdateCortex {
                 // In automatic mode, a file with record errors returns true here, so DataLoaded is
                 // not set.
                 if( AutomaticAppLoad ) {
-                    ret = true;
-                    return ret;
+                    return true;
                 }
             }
 
 
             /* update view */
-            tbBlockHeader.Text = _project.ToString();
+            tbBlockHeader.Text = _project;
             lbLines.Text = LineCounter.ToString();
             lbAddressStart.Text = String.Format("0x{0:X8}", AddressStart);
             lbAddressMax.Text = String.Format("0x{0:X8}", AddressMax);
             lbPageStart.Text = FlashPageBase.ToString();
-            FlashPageEnd = (uint)((AddressMax - FLASH_START_ADDRESS) / PAGE_LENGTH);
+            FlashPageEnd = (AddressMax - FLASH_START_ADDRESS) / PAGE_LENGTH;
             lbPageEnd.Text = FlashPageEnd.ToString();
 
             /* calc CRC / Hash-value */
@@ -498,8 +488,8 @@ namespace FlashUpdateCortex {
                     for( long count = FlashPageBase * PAGE_LENGTH;
                         count <= (AddressMax - CRCOffset - FLASH_START_ADDRESS - 2);
                         count = count + 2 ) {
-                        ucLowByte = crctable[ucLowByte ^ FileBuffer[count]];
-                        ucHighByte = crctable[ucHighByte ^ FileBuffer[count + 1]];
+                        ucLowByte = Program.u8TableCRC[ucLowByte ^ FileBuffer[count]];
+                        ucHighByte = Program.u8TableCRC[ucHighByte ^ FileBuffer[count + 1]];
                     }
 
 
@@ -603,8 +593,7 @@ namespace FlashUpdateCortex {
                 // method returns true before DataLoaded is set.
                 if( DataType == "APP" ) {
                     if( AutomaticAppLoad ) {
-                        ret = true;
-                        return ret;
+                        return true;
                     }
                     MessageBox.Show("Warning! No checksum dummy found!", "Checksum", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
@@ -615,7 +604,7 @@ namespace FlashUpdateCortex {
             DataEncrypted = false;
             UpdateEncryptButton();
 
-            return ret;
+            return false;
         }
 
         /// <summary>
