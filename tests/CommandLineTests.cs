@@ -41,7 +41,7 @@ public class CommandLineTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J22_AutoModeProgramsTheBinAndExits0()
+    public void AutoModeProgramsTheBinAndExits0()
     {
         using (var board = new Board("--state ld --ld-baud 115200"))
         {
@@ -54,7 +54,7 @@ public class CommandLineTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J22_ErrorExitCodes()
+    public void ErrorExitCodes()
     {
         string dir = Images.NewDir();
         string broken = Path.Combine(dir, "broken.bin");
@@ -74,7 +74,7 @@ public class CommandLineTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J22_FactoryModeDecryptsAnEncryptedBootloaderBin()
+    public void FactoryModeDecryptsAnEncryptedBootloaderBin()
     {
         string dir = Images.NewDir();
         string keys = Path.Combine(dir, "keys.conf");
@@ -101,7 +101,7 @@ public class CommandLineTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J23_ClosingOffersToSaveKeyChangesAndLogsTheExit()
+    public void ClosingOffersToSaveKeyChangesAndLogsTheExit()
     {
         string file = Path.Combine(Images.NewDir(), "keys.conf");
         using (var app = new App())

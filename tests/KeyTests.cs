@@ -30,7 +30,7 @@ public class KeyTests
     }
 
     [Fact]
-    public void J18_NewFileAddRemoveSaveReload()
+    public void NewFileAddRemoveSaveReload()
     {
         string file = Path.Combine(Images.NewDir(), "keys.conf");
         using (var app = new App())
@@ -64,7 +64,7 @@ public class KeyTests
     }
 
     [Fact]
-    public void J18_UnsavedChangesAskBeforeLoading()
+    public void UnsavedChangesAskBeforeLoading()
     {
         string dir = Images.NewDir();
         using (var app = new App())
@@ -83,7 +83,7 @@ public class KeyTests
     }
 
     [Fact]
-    public void J18_ShowsKeyPlainAnd32BitAndRejectsMalformedLine()
+    public void ShowsKeyPlainAnd32BitAndRejectsMalformedLine()
     {
         string dir = Images.NewDir();
         string good = Path.Combine(dir, "good.conf");
@@ -105,7 +105,7 @@ public class KeyTests
     }
 
     [Fact]
-    public void J19_MateFileStaysEncrypted()
+    public void MateFileStaysEncrypted()
     {
         string file = Path.Combine(Images.NewDir(), "keys.mate");
         string key;
@@ -135,7 +135,7 @@ public class KeyTests
     }
 
     [Fact]
-    public void J20_ExportWritesKeyScheduleNonceAndActiveMarks()
+    public void ExportWritesKeyScheduleNonceAndActiveMarks()
     {
         string file = Path.Combine(Images.NewDir(), "keys.conf");
         File.WriteAllText(file, "First;" + A1Key + ";" + Nonce + "\nSecond;000102030405060708090A0B0C0D0E0F;" + Nonce + "\n");
@@ -193,7 +193,7 @@ public class EncryptTests
     static byte[] Key = Enumerable.Range(0, 16).Select(i => Convert.ToByte("2B7E151628AED2A6ABF7158809CF4F3C".Substring(2 * i, 2), 16)).ToArray();
 
     [Fact]
-    public void J21_EncryptThenDecryptRestoresThePages()
+    public void EncryptThenDecryptRestoresThePages()
     {
         string dir = Images.NewDir();
         using (var app = new App())
@@ -223,7 +223,7 @@ public class EncryptTests
     }
 
     [Fact]
-    public void J21_EncryptedImageSavesAsBinAndLoadsBackEncrypted()
+    public void EncryptedImageSavesAsBinAndLoadsBackEncrypted()
     {
         string dir = Images.NewDir();
         using (var app = BinTests.LoadHld6000(dir))

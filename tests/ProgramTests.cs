@@ -13,7 +13,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J17_ProgramsS19AndBinImages()
+    public void ProgramsS19AndBinImages()
     {
         string dir = Images.NewDir();
         using (var app = BinTests.LoadHld6000(dir, true))
@@ -51,7 +51,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J17_EraseRefusedByProtectedChip()
+    public void EraseRefusedByProtectedChip()
     {
         using (var app = BinTests.LoadHld6000(Images.NewDir()))
         using (var board = new Board("--state st --protected"))
@@ -65,7 +65,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J17_RefusedWriteOrEraseFails()
+    public void RefusedWriteOrEraseFails()
     {
         using (var app = BinTests.LoadHld6000(Images.NewDir(), true))
         {

@@ -24,7 +24,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J2_J3_PortListedOpensAndControlLinesFollow()
+    public void PortListedOpensAndControlLinesFollow()
     {
         using (var board = new Board("--state ld"))
         using (var app = Connect(board))
@@ -49,7 +49,7 @@ public class SerialTests
     [Theory]
     [InlineData("--state st", "Sync. com.: ACK")]
     [InlineData("--state ld", "Sync. com.: NACK")]
-    public void J4_Sync(string board_, string result)
+    public void SyncAcknowledgedOnlyByTheBootloader(string board_, string result)
     {
         using (var board = new Board(board_))
         using (var app = Connect(board))
@@ -62,7 +62,7 @@ public class SerialTests
     [Theory]
     [InlineData("st", "not avialable")]
     [InlineData("vendor", "1.20.3")]
-    public void J5_InitShowsWhatTheBootloaderAnswered(string state, string vendorVersion)
+    public void InitShowsWhatTheBootloaderAnswered(string state, string vendorVersion)
     {
         using (var board = new Board("--state " + state))
         using (var app = Connect(board))
@@ -81,7 +81,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J5_InitWithoutAnswer()
+    public void InitWithoutAnswer()
     {
         using (var board = new Board("--state ld"))
         using (var app = Connect(board))
@@ -94,7 +94,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J5_F4ChipReadsItsOwnAddresses()
+    public void F4ChipReadsItsOwnAddresses()
     {
         using (var board = new Board("--state st --chip-id 0x419 --flash-size-kb 2048"))
         using (var app = Connect(board))
@@ -108,7 +108,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J6_GoReturnsToTheApplication()
+    public void GoReturnsToTheApplication()
     {
         using (var board = new Board("--state vendor --app ascii"))
         using (var app = Connect(board))
@@ -120,7 +120,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J7_ReadoutUnprotectErasesFlash_WriteUnprotect()
+    public void ReadoutUnprotectErasesFlash_WriteUnprotect()
     {
         using (var board = new Board("--state st", Enumerable.Repeat((byte)0x55, 4096).ToArray()))
         {
@@ -137,7 +137,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J7_ReadoutUnprotectDeclinedSendsNothing()
+    public void ReadoutUnprotectDeclinedSendsNothing()
     {
         using (var board = new Board("--state st", Enumerable.Repeat((byte)0x55, 16).ToArray()))
         {
@@ -155,7 +155,7 @@ public class SerialTests
     [InlineData("--state ascii", "ASCII protocol detection (19.2k): ACK")]
     [InlineData("--state ld --ld-baud 19200", "LD protocol detection (19.2k): ACK")]
     [InlineData("--state ld --ld-baud 115200", "LD protocol detection (115k): ACK")]
-    public void J8_SetFlashModeViaCommand(string options, string detected)
+    public void SetFlashModeViaCommand(string options, string detected)
     {
         using (var board = new Board(options))
         using (var app = Connect(board))
@@ -168,7 +168,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J8_NoAnswerFromTheApplication()
+    public void NoAnswerFromTheApplication()
     {
         using (var board = new Board("--state st"))
         using (var app = Connect(board))
@@ -182,7 +182,7 @@ public class SerialTests
     [Theory]
     [InlineData("button3_Click", "--state ld --ld-baud 115200")]
     [InlineData("setFlashMode0xA5A5ToolStripMenuItem_Click", "--state ascii")]
-    public void J9_SwitchToStBootloader(string handler, string options)
+    public void SwitchToStBootloader(string handler, string options)
     {
         using (var board = new Board(options))
         using (var app = Connect(board))
@@ -199,7 +199,7 @@ public class SerialTests
     [InlineData("--state ld --ld-baud 19200", "LD protocol detection (19.2k): ACK")]
     [InlineData("--state ld --ld-baud 115200", "LD protocol detection (115k): ACK")]
     [InlineData("--state st", "LD protocol detection  (115k): NACK")]
-    public void J10_DoesTheApplicationRun(string options, string last)
+    public void DoesTheApplicationRun(string options, string last)
     {
         using (var board = new Board(options))
         using (var app = Connect(board))
@@ -214,7 +214,7 @@ public class SerialTests
     [Theory]
     [InlineData(DialogResult.Yes, "Start flash mode: ACK")]
     [InlineData(DialogResult.No, "Start flash mode: NACK")]
-    public void J11_PowerCycle(DialogResult answer, string result)
+    public void PowerCycle(DialogResult answer, string result)
     {
         using (var board = new Board("--state ld --ld-baud 19200"))
         using (var app = Connect(board))
@@ -228,7 +228,7 @@ public class SerialTests
     }
 
     [Fact]
-    public void J12_19200ModeTalksToTheBootloaderAt19200()
+    public void Set19200ModeTalksToTheBootloaderAt19200()
     {
         using (var board = new Board("--state st --bl-baud 19200"))
         using (var app = Connect(board))

@@ -12,7 +12,7 @@ public class StartTests
     static string ExeDir = Path.GetDirectoryName(typeof(FlashUpdate).Assembly.Location);
 
     [Fact]
-    public void J1_WindowOpensWithConfigurationAndLogsStart()
+    public void WindowOpensWithConfigurationAndLogsStart()
     {
         using (var app = new App())
         {
@@ -24,7 +24,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_BrokenConfigurationWarnsAndUsesDefaults()
+    public void BrokenConfigurationWarnsAndUsesDefaults()
     {
         string conf = Path.Combine(ExeDir, "Configuration.xml");
         string good = File.ReadAllText(conf);
@@ -46,7 +46,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_ExeStartsAndStaysUp()
+    public void ExeStartsAndStaysUp()
     {
         string log = Path.Combine(ExeDir, "FlashUpdateCortex.log");
         long before = File.Exists(log) ? new FileInfo(log).Length : 0;
@@ -81,7 +81,7 @@ public class S19Tests
     }
 
     [Fact]
-    public void J13_CrcPlaceholderGetsCrcAndVersionFromFileName()
+    public void CrcPlaceholderGetsCrcAndVersionFromFileName()
     {
         string path = Images.S19(Images.NewDir(), "app V1.2.3.s19", false);
         using (var app = LoadS19(path, DialogResult.Yes, DialogResult.OK))
@@ -102,7 +102,7 @@ public class S19Tests
     }
 
     [Fact]
-    public void J13_DeclinedReplacementKeepsPlaceholder()
+    public void DeclinedReplacementKeepsPlaceholder()
     {
         string path = Images.S19(Images.NewDir(), "app.s19", false);
         using (var app = LoadS19(path, DialogResult.No))
@@ -114,7 +114,7 @@ public class S19Tests
     }
 
     [Fact]
-    public void J13_HashPlaceholderGetsCrcAndHash_VersionFromCommonH()
+    public void HashPlaceholderGetsCrcAndHash_VersionFromCommonH()
     {
         string dir = Images.NewDir();
         Directory.CreateDirectory(Path.Combine(dir, "Source", "Header"));
@@ -139,7 +139,7 @@ public class S19Tests
     }
 
     [Fact]
-    public void J13_BadRecordChecksumsFlagged()
+    public void BadRecordChecksumsFlagged()
     {
         string dir = Images.NewDir();
         string path = Images.S19(dir, "app.s19", false);
@@ -154,7 +154,7 @@ public class S19Tests
     }
 
     [Fact]
-    public void J14_SaveWritesPatchedRecordsThatReload()
+    public void SaveWritesPatchedRecordsThatReload()
     {
         string dir = Images.NewDir();
         string path = Images.S19(dir, "app V1.2.3.s19", true);
@@ -210,7 +210,7 @@ public class BinTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J16_SaveWritesHeaderAndSha256_J15_LoadsBack()
+    public void SaveWritesHeaderAndSha256_LoadsBack()
     {
         byte[] file = File.ReadAllBytes(good.Path);
         Assert.Equal(1024 + 4096, file.Length);
@@ -245,7 +245,7 @@ public class BinTests : IClassFixture<GoodBin>
     }
 
     [Fact]
-    public void J16_CancelledHeaderInfoWritesNothing_StCompatibleWritesRawPages()
+    public void CancelledHeaderInfoWritesNothing_StCompatibleWritesRawPages()
     {
         string dir = Images.NewDir();
         using (var app = LoadHld6000(dir))
@@ -265,7 +265,7 @@ public class BinTests : IClassFixture<GoodBin>
     [Theory]
     [InlineData(20)]
     [InlineData(1024 + 100)]
-    public void J15_BrokenHeaderOrPageRefused(int offset)
+    public void BrokenHeaderOrPageRefused(int offset)
     {
         string bin = Path.Combine(Images.NewDir(), "broken.bin");
         byte[] file = File.ReadAllBytes(good.Path);
